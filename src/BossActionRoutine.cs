@@ -1,0 +1,5 @@
+internal enum BossActionRoutine
+{
+	ShootBullets,
+	ShootLaser
+}

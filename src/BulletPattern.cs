@@ -1,0 +1,5 @@
+internal enum BulletPattern
+{
+	Horizontal,
+	OffsetHorizontal
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+
+namespace Com.LuisPedroFonseca.ProCamera2D
+{
+	/// <summary>
+	/// Each interface names its own order property, so one class can implement several of them and
+	/// keep a separate order for each.
+	/// </summary>
+	public interface IPreMover
+	{
+		void PreMove(float deltaTime);
+
+		int PrMOrder { get; set; }
+	}
+
+	/// <summary>
+	/// AdjustDelta receives the incoming delta and returns a Vector3 in its place.
+	/// </summary>
+	public interface IPositionDeltaChanger
+	{
+		Vector3 AdjustDelta(float deltaTime, Vector3 originalDelta);
+
+		int PDCOrder { get; set; }
+	}
+
+	public interface IPositionOverrider
+	{
+		Vector3 OverridePosition(float deltaTime, Vector3 originalPosition);
+
+		int POOrder { get; set; }
+	}
+
+	/// <summary>
+	/// AdjustSize works on a size delta as a float, alongside the position interfaces.
+	/// </summary>
+	public interface ISizeDeltaChanger
+	{
+		float AdjustSize(float deltaTime, float originalDelta);
+
+		int SDCOrder { get; set; }
+	}
+
+	public interface ISizeOverrider
+	{
+		float OverrideSize(float deltaTime, float originalSize);
+
+		int SOOrder { get; set; }
+	}
+
+	public interface IPostMover
+	{
+		void PostMove(float deltaTime);
+
+		int PMOrder { get; set; }
+	}
+}

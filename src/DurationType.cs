@@ -1,0 +1,6 @@
+public enum DurationType
+{
+	None,
+	Duration,
+	Metered
+}

@@ -1,0 +1,7 @@
+public enum FaceButton
+{
+	Action,
+	Back,
+	Alt1,
+	Alt2
+}

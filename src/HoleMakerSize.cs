@@ -1,0 +1,6 @@
+public enum HoleMakerSize
+{
+	Small,
+	Medium,
+	Large
+}

@@ -1,0 +1,6 @@
+public interface IPurchasable
+{
+	int Cost();
+
+	string Description();
+}

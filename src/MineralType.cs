@@ -1,0 +1,6 @@
+public enum MineralType
+{
+	Silver,
+	Gold,
+	Emerald
+}

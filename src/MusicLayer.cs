@@ -1,0 +1,10 @@
+public enum MusicLayer
+{
+	None,
+	CrystalRoom,
+	WitchHouse,
+	PuncherBoss,
+	WitchHoleRoom,
+	HeistRoom,
+	HeistAlarm
+}

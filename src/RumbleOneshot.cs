@@ -1,0 +1,10 @@
+public enum RumbleOneshot
+{
+	Trampoline,
+	HoleHit,
+	Death,
+	CollisionStop,
+	TakeDamage,
+	MineDrop,
+	Explosion
+}

@@ -1,0 +1,7 @@
+public enum RumbleVector
+{
+	None,
+	Copter,
+	Earthquake,
+	LightQuake
+}

@@ -1,0 +1,5 @@
+public enum SeedEmote
+{
+	Default,
+	Worried
+}

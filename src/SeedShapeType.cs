@@ -1,0 +1,9 @@
+public enum SeedShapeType
+{
+	Round,
+	Crystal,
+	Heart,
+	MultiPointed,
+	Square,
+	Smooth
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Shard : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

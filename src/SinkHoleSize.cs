@@ -1,0 +1,7 @@
+public enum SinkHoleSize
+{
+	None,
+	Small,
+	Medium,
+	Large
+}

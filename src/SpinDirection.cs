@@ -1,0 +1,8 @@
+public enum SpinDirection
+{
+	None,
+	Up,
+	Right,
+	Down,
+	Left
+}

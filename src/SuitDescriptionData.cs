@@ -1,0 +1,5 @@
+public struct SuitDescriptionData
+{
+	public string _suitTitle;
+	public string _suitDescription;
+}

@@ -1,0 +1,7 @@
+internal enum ThwompState
+{
+	Scanning,
+	InPreCharge,
+	Charging,
+	Recovering
+}
