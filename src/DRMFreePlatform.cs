@@ -31,6 +31,14 @@ public class DRMFreePlatform : BasePlatform {
 
 	#endregion
 
+    /// <summary>
+    /// Steps the leaderboard routines once a frame, as BasePlatform asks of each platform.
+    /// </summary>
+    private void Update()
+    {
+        LeaderboardUpdate();
+    }
+
 	public override bool IsInitialized
     {
         get { return _initialized; }

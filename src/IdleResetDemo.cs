@@ -12,7 +12,11 @@ public class IdleResetDemo : MonoBehaviour
     {
         // Unscaled time, so the idle count ignores Time.timeScale.
         timer += Time.unscaledDeltaTime;
-        this.enabled = false;
+        if (timer >= _timeoutDuration)
+        {
+            StartCoroutine(ResetRoutine());
+            this.enabled = false;
+        }
     }
 
     /// <summary>

@@ -152,7 +152,7 @@ public class PersistentGameManager : MonoBehaviour
             // other state the flag stays set, and Update retries each frame until this succeeds or
             // the overlay or background event ends.
             case GameState.Playing:
-                if (OptionsRadial.Instance.MenuState == OptionsRadial.OptionsMenuState.Closed)
+                if (OptionsRadial.Instance.MenuState == OptionsState.Closed)
                 {
                     // Force open the options menu
                     TitleScreen.Instance.MoveToSettings(pausing: false);
@@ -288,7 +288,7 @@ public class PersistentGameManager : MonoBehaviour
         {
             // Loaded data was not a valid deserialization match to any version of TSSaveDataVersioned
             Debug.Log("Found save data but is not valid within the versioned save system. Generating a new save");
-            saveDataToLoad = TSSaveDataVersioned.GenerateFreshSave();
+            saveDataToLoad = _saveDataVersioned = TSSaveDataVersioned.GenerateFreshSave();
             Save();
         }
         else

@@ -102,7 +102,7 @@ namespace CrossPlatform
             // The platform is a component so it can host coroutines. DontDestroyOnLoad keeps it,
             // and any routine it is running, alive across scene loads.
             var go = new GameObject("Platform");
-            platform = go.AddComponent<SteamPlatform>();
+            platform = go.AddComponent<DRMFreePlatform>();
 
             GameObject.DontDestroyOnLoad(go);
         }

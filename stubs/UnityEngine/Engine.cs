@@ -58,6 +58,14 @@ namespace UnityEngine
             EndOfFrame?.Invoke();
         }
 
+        /// <summary>Tells every behaviour that the application is quitting, as the player does when it closes.</summary>
+        public static void Quit()
+        {
+            Application.Quit();
+            foreach (MonoBehaviour behaviour in GameObject.all.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()))
+                behaviour.Send("OnApplicationQuit");
+        }
+
         /// <summary>Destroys every object and puts time, scenes and the stand-ins back to their start.</summary>
         public static void Reset()
         {
@@ -68,6 +76,7 @@ namespace UnityEngine
             Time.Reset();
             SceneManager.Reset();
             Application.Reset();
+            AudioListener.pause = false;
             Resetting?.Invoke();
         }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Host.Scenes;
 
 namespace Game.Tests
 {

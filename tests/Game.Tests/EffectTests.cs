@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Host.Scenes;
 
 namespace Game.Tests
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
+using CrossPlatform;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +20,10 @@ namespace Game.Tests
             EngineLoop.Reset();
             Environment.SetEnvironmentVariable(Application.PersistentDataPathVariable, DataFolder);
             Application.logMessageReceived += Record;
+            Platform.OnPlatformLog = delegate { };
+            Platform.OnPlatformLogException = delegate { };
+            Platform.OnOverlayEvent = delegate { };
+            Platform.OnBackgroundEvent = delegate { };
         }
 
         private void Record(string condition, string stackTrace, LogType type) => Log.Add((condition, type));
@@ -41,36 +45,14 @@ namespace Game.Tests
 
         protected static void Seconds(float seconds) => Frames((int)Math.Ceiling(seconds * 60f));
 
-        /// <summary>An object built as a scene would: its components added and their fields set before it wakes.</summary>
-        protected static GameObject Make(string name, Transform parent = null, params Type[] components)
-        {
-            var go = new GameObject(name);
-            go.SetActive(false);
-            if (parent != null)
-                go.transform.SetParent(parent);
-            foreach (Type type in components)
-                go.AddComponent(type);
-            return go;
-        }
+        protected string SaveFile => Path.Combine(DataFolder, "playersavedata.tumbleseed");
 
-        /// <summary>Sets a field, private ones included, as the scene's serialized data would.</summary>
-        protected static T Set<T>(T target, string field, object value)
+        /// <summary>Starts the game as the host does and runs it until the world plays.</summary>
+        protected static PersistentGameManager Boot()
         {
-            Field(target.GetType(), field).SetValue(target, value);
-            return target;
-        }
-
-        protected static object Get(object target, string field) => Field(target.GetType(), field).GetValue(target);
-
-        private static FieldInfo Field(Type type, string name)
-        {
-            for (Type t = type; t != null; t = t.BaseType)
-            {
-                FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-                if (field != null)
-                    return field;
-            }
-            throw new MissingFieldException(type.Name, name);
+            Host.Scenes.Start();
+            Seconds(2f);
+            return PersistentGameManager.Instance;
         }
     }
 }

@@ -2,6 +2,7 @@ using InControl;
 using InterfaceMovement;
 using UnityEngine;
 using Xunit;
+using static Host.Scenes;
 
 namespace Game.Tests
 {

@@ -1,0 +1,115 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    /// <summary>
+    /// Builds the game's scenes as the engine would load them from the scene files: each object with
+    /// its components, their serialized fields set before the object wakes.
+    /// </summary>
+    public static class Scenes
+    {
+        public const string Boot = "Boot";
+        public const string VerticalWorld = "VerticalWorld";
+
+        /// <summary>
+        /// Names the scenes in build order and loads the boot scene on the next frame.
+        /// </summary>
+        public static void Start()
+        {
+            SceneManager.BuildScenes.AddRange(new[] { Boot, VerticalWorld });
+            SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                if (scene.name == Boot)
+                    BuildBoot();
+                else if (scene.name == VerticalWorld)
+                    BuildVerticalWorld();
+            };
+            SceneManager.LoadScene(0);
+        }
+
+        /// <summary>
+        /// Build index 0: the persistent game manager and the loading scene manager.
+        /// </summary>
+        public static void BuildBoot()
+        {
+            Activate(Make("PersistentGameManager", null, typeof(PersistentGameManager)));
+            Activate(Make("LoadingSceneManager", null, typeof(LoadingSceneManager)));
+        }
+
+        /// <summary>
+        /// Build index 1: the world and the managers the scripts reach from the boot.
+        /// </summary>
+        public static void BuildVerticalWorld()
+        {
+            Activate(Make("VerticalWorldState", null, typeof(VerticalWorldState)));
+
+            GameObject ui = Make("UI", null, typeof(TitleScreen), typeof(OptionsRadial));
+            Activate(Make("FadeImage", ui.transform, typeof(RectTransform), typeof(Image), typeof(FadeImage))).GetComponent<Image>().color = Color.clear;
+            Activate(ui);
+
+            GameObject audio = Make("Audio", null, typeof(MusicManager), typeof(AmbienceMixerManager), typeof(SFXManager));
+            Set(audio.GetComponent<MusicManager>(), "_biomeLayer", Child(audio, "BiomeLayer").AddComponent<AudioSource>());
+            Set(audio.GetComponent<MusicManager>(), "_roomMusic", Child(audio, "RoomMusic").AddComponent<AudioSource>());
+            Set(audio.GetComponent<AmbienceMixerManager>(), "_ambience", Child(audio, "Ambience").AddComponent<AudioSource>());
+            SFXManager sfx = audio.GetComponent<SFXManager>();
+            sfx._introCorruptionVector = Set(new SFXVector(), "_source", Child(audio, "IntroCorruption").AddComponent<AudioSource>());
+            sfx._seedFreakoutVector = Set(new SFXVector(), "_source", Child(audio, "SeedFreakout").AddComponent<AudioSource>());
+            Activate(audio);
+
+            Activate(Make("UpgradeManager", null, typeof(UpgradeManager)));
+        }
+
+        /// <summary>
+        /// A new inactive object, so its fields can be set before it wakes.
+        /// </summary>
+        public static GameObject Make(string name, Transform parent, params Type[] components)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            if (parent != null)
+                go.transform.SetParent(parent);
+            foreach (Type type in components)
+                go.AddComponent(type);
+            return go;
+        }
+
+        public static GameObject Activate(GameObject go)
+        {
+            go.SetActive(true);
+            return go;
+        }
+
+        private static GameObject Child(GameObject parent, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(parent.transform);
+            return child;
+        }
+
+        /// <summary>
+        /// Sets a serialized field, private ones included.
+        /// </summary>
+        public static T Set<T>(T target, string field, object value)
+        {
+            Field(target.GetType(), field).SetValue(target, value);
+            return target;
+        }
+
+        public static object Get(object target, string field) => Field(target.GetType(), field).GetValue(target);
+
+        private static FieldInfo Field(Type type, string name)
+        {
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+                if (field != null)
+                    return field;
+            }
+            throw new MissingFieldException(type.Name, name);
+        }
+    }
+}

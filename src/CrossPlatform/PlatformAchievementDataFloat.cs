@@ -1,0 +1,7 @@
+namespace CrossPlatform
+{
+    public class PlatformAchievementDataFloat : PlatformAchievementData
+    {
+        public float _currentValue;
+    }
+}

@@ -1,0 +1,7 @@
+namespace CrossPlatform
+{
+    public class PlatformAchievementDataInt : PlatformAchievementData
+    {
+        public int _currentValue;
+    }
+}

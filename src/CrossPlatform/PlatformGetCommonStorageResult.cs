@@ -1,0 +1,7 @@
+namespace CrossPlatform
+{
+    public enum PlatformGetCommonStorageResult
+    {
+        GenericFailure
+    }
+}

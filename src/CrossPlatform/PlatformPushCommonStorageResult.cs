@@ -1,0 +1,7 @@
+namespace CrossPlatform
+{
+    public enum PlatformPushCommonStorageResult
+    {
+        GenericFailure
+    }
+}

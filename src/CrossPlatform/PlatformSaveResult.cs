@@ -1,0 +1,7 @@
+namespace CrossPlatform
+{
+    public enum PlatformSaveResult
+    {
+        GenericFailure
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// What the player has done in the current run.
+/// </summary>
+public class RunData
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The stats of the current run, from its start until the player dies or wins.
+/// </summary>
+public class RunStats
+{
+    public RunData CurrentRunData = new RunData();
+}
