@@ -60,7 +60,42 @@ namespace Host
             sfx._seedFreakoutVector = Set(new SFXVector(), "_source", Child(audio, "SeedFreakout").AddComponent<AudioSource>());
             Activate(audio);
 
-            Activate(Make("UpgradeManager", null, typeof(UpgradeManager)));
+            audio.AddComponent<MusicMetronome>();
+
+            Activate(Make("GameManagers", null, typeof(UpgradeManager), typeof(PlayerState), typeof(HeartManager), typeof(MineralScoreManager),
+                typeof(EnemyManager), typeof(TransitionRecorder), typeof(DebugHelper)));
+            Activate(Make("ResolutionAdjuster", null, typeof(ResolutionAdjuster)));
+
+            GameObject spawner = Make("WorldSpawner", null, typeof(WorldSpawner));
+            WorldSpawner world = spawner.GetComponent<WorldSpawner>();
+            world._bottomOfWorldTransform = Child(spawner, "BottomOfWorld").transform;
+            world._forestSpawnData = new BiomeSpawnData { _topOfBiomeTransform = Child(spawner, "ForestTop").transform };
+            world._forestSpawnData._topOfBiomeTransform.position = new Vector3(0f, 6000f, 0f);
+            world._summitBossSpawnData = new BiomeSpawnData { _topOfBiomeTransform = Child(spawner, "SummitBossTop").transform };
+            world._summitBossSpawnData._topOfBiomeTransform.position = new Vector3(0f, 40000f, 0f);
+            Activate(spawner);
+
+            GameObject camera = Make("GameCamera", null, typeof(Camera), typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2D), typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2DShake));
+            camera.transform.position = new Vector3(0f, 0f, -10f);
+            Activate(camera);
+
+            GameObject bar = Make("Bar", null, typeof(FullWidthBarController));
+            FullWidthBarController barController = bar.GetComponent<FullWidthBarController>();
+            barController._leftTransform = Child(bar, "Left").transform;
+            barController._rightTransform = Child(bar, "Right").transform;
+            barController._mineralTallyContainerHUD = Child(bar, "MineralTallyHUD");
+            Activate(bar);
+
+            GameObject ball = Make("Ball", null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(Ball));
+            ball.layer = LayerMask.NameToLayer("Ball");
+            Ball seed = ball.GetComponent<Ball>();
+            seed._rigidbody2D = ball.GetComponent<Rigidbody2D>();
+            seed._flySprite = Child(ball, "FlySprite");
+            seed._flySprite.SetActive(false);
+            seed._waterRippleParticles = Child(ball, "WaterRipples").AddComponent<ParticleSystem>();
+            Activate(ball);
+
+            Activate(Make("EndGameFlying", null, typeof(EndGameFlying)));
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UpgradeManager : MonoBehaviour
@@ -11,9 +12,35 @@ public class UpgradeManager : MonoBehaviour
     /// </summary>
     public static readonly GameUpgradeTypeFlags AllFlags = AllUpgradeFlags();
 
+    private const int BOSS_TEST_SET_SIZE = 3;
+
+    private readonly List<UpgradeType> _grantedUpgrades = new List<UpgradeType>();
+    public List<UpgradeType> GrantedUpgrades { get { return _grantedUpgrades; } }
+
     private void Awake()
     {
         _instance = this;
+    }
+
+    /// <summary>
+    /// Grants a few different plantable upgrades at random, to try the boss with.
+    /// </summary>
+    public void GrantRandomUpgradeSetForTestingBoss()
+    {
+        List<UpgradeType> plantable = new List<UpgradeType>();
+        foreach (UpgradeType type in Enum.GetValues(typeof(UpgradeType)))
+        {
+            if (Enum.IsDefined(typeof(GameUpgradeTypeFlags), type.ToString()) && !_grantedUpgrades.Contains(type))
+            {
+                plantable.Add(type);
+            }
+        }
+        for (int i = 0; i < BOSS_TEST_SET_SIZE && plantable.Count > 0; i++)
+        {
+            int index = UnityEngine.Random.Range(0, plantable.Count);
+            _grantedUpgrades.Add(plantable[index]);
+            plantable.RemoveAt(index);
+        }
     }
 
     private static GameUpgradeTypeFlags AllUpgradeFlags()
