@@ -50,6 +50,7 @@ namespace Host
             GameObject ui = Make("UI", null, typeof(TitleScreen), typeof(OptionsRadial));
             Activate(Make("FadeImage", ui.transform, typeof(RectTransform), typeof(Image), typeof(FadeImage))).GetComponent<Image>().color = Color.clear;
             Activate(ui);
+            BuildCredits(ui.transform);
 
             GameObject audio = Make("Audio", null, typeof(MusicManager), typeof(AmbienceMixerManager), typeof(SFXManager));
             Set(audio.GetComponent<MusicManager>(), "_biomeLayer", Child(audio, "BiomeLayer").AddComponent<AudioSource>());
@@ -99,6 +100,28 @@ namespace Host
         }
 
         /// <summary>
+        /// The credits screen: the manager reads the credits data and the scroller lays it out under its roots.
+        /// </summary>
+        private static void BuildCredits(Transform ui)
+        {
+            GameObject credits = Make("Credits", ui, typeof(RectTransform), typeof(CreditsManager), typeof(CreditsScroller));
+            Set(credits.GetComponent<CreditsManager>(), "_creditsJSON", Resources.Load<TextAsset>("Credits"));
+            CreditsScroller scroller = credits.GetComponent<CreditsScroller>();
+            Set(scroller, "_font", new Font());
+            Set(scroller, "_titleSpacing", 40f);
+            Set(scroller, "_endgameSpacing", 120f);
+            Set(scroller, "_rootContentRect", Child(credits, "Content", typeof(RectTransform)).transform);
+            Set(scroller, "_teamContentRoot", Child(credits, "Team", typeof(RectTransform)).transform);
+            Set(scroller, "_emojiOneAttribution", Child(credits, "EmojiOneAttribution", typeof(RectTransform), typeof(Text)).GetComponent<Text>());
+            foreach (string root in new[] { "_developerNameRoot", "_developerRoleRoot" })
+                Set(scroller, root, Child(credits, root, typeof(RectTransform), typeof(VerticalLayoutGroup)).transform);
+            foreach (string root in new[] { "_specialThanksGroup", "_specialThanksRoot", "_verySpecialThanksRoot", "_audioAssistantsNameRoot", "_audioAssistantsRoleRoot",
+                "_translationRoot", "_inPersonRoot", "_alphaRoot", "_personalRoot", "_attributionsRoot" })
+                Set(scroller, root, Child(credits, root, typeof(RectTransform)).transform);
+            Activate(credits);
+        }
+
+        /// <summary>
         /// A new inactive object, so its fields can be set before it wakes.
         /// </summary>
         public static GameObject Make(string name, Transform parent, params Type[] components)
@@ -118,9 +141,9 @@ namespace Host
             return go;
         }
 
-        private static GameObject Child(GameObject parent, string name)
+        private static GameObject Child(GameObject parent, string name, params Type[] components)
         {
-            var child = new GameObject(name);
+            var child = new GameObject(name, components);
             child.transform.SetParent(parent.transform);
             return child;
         }
