@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -59,6 +60,8 @@ namespace Host
             SFXManager sfx = audio.GetComponent<SFXManager>();
             sfx._introCorruptionVector = Set(new SFXVector(), "_source", Child(audio, "IntroCorruption").AddComponent<AudioSource>());
             sfx._seedFreakoutVector = Set(new SFXVector(), "_source", Child(audio, "SeedFreakout").AddComponent<AudioSource>());
+            Set(sfx, "_oneShotSource", Child(audio, "OneShots").AddComponent<AudioSource>());
+            Set(sfx, "_clips", SoundEffects.Select(effect => new AudioClip { name = effect }).ToList());
             Activate(audio);
 
             audio.AddComponent<MusicMetronome>();
@@ -97,7 +100,58 @@ namespace Host
             Activate(ball);
 
             Activate(Make("EndGameFlying", null, typeof(EndGameFlying)));
+            Activate(Make("DialogueManager", null, typeof(DialogueManager)));
+            BuildPrefabs();
         }
+
+        /// <summary>
+        /// The effects the sound manager plays, each a blank placeholder clip.
+        /// </summary>
+        public static readonly string[] SoundEffects = { "Emoji", "EmojiBubble" };
+
+        /// <summary>
+        /// The prefabs, blank placeholders with the parts the scripts use. They sit under an inactive
+        /// holder, so they never run themselves, while their copies start active.
+        /// </summary>
+        private static void BuildPrefabs()
+        {
+            GameObject holder = Make("Prefabs", null);
+            PrefabManager prefabs = Make("PrefabManager", null, typeof(PrefabManager)).GetComponent<PrefabManager>();
+
+            GameObject text = Prefab(holder, "TextDialogueBubble", typeof(RectTransform), typeof(DialogueMapper));
+            DialogueMapper textBubble = text.GetComponent<DialogueMapper>();
+            GameObject inputPrompt = Child(text, "InputPrompt", typeof(RectTransform));
+            Set(textBubble, "_bubbleSprite", Child(text, "Bubble", typeof(RectTransform), typeof(Image)).GetComponent<Image>());
+            Text dialogueText = Child(text, "Text", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+            dialogueText.rectTransform.sizeDelta = new Vector2(380f, 60f);
+            Set(textBubble, "_dialogueText", dialogueText);
+            Set(textBubble, "_inputPromptContainer", inputPrompt);
+            Set(textBubble, "_inputPromptParent", Child(inputPrompt, "InputPromptParent", typeof(RectTransform)).transform);
+            Set(textBubble, "_emojiRoot", Child(text, "EmojiRoot", typeof(RectTransform)).transform);
+            Set(Set(textBubble, "_scaleTime", 0.25f), "_typingSpeed", 0.05f);
+            prefabs._textDialogueBubble = text;
+
+            GameObject emoji = Prefab(holder, "EmojiDialogueBubble", typeof(EmojiMapper));
+            EmojiMapper emojiBubble = emoji.GetComponent<EmojiMapper>();
+            Set(emojiBubble, "_talkBubble", Child(emoji, "TalkBubble", typeof(tk2dSlicedSprite)).GetComponent<tk2dSlicedSprite>());
+            Set(emojiBubble, "_emojiRoot", Child(emoji, "EmojiRoot").transform);
+            Set(emojiBubble, "_inputPromptContainer", Child(emoji, "InputPrompt"));
+            Set(emojiBubble, "_textMesh", Child(emoji, "Text", typeof(TextMesh), typeof(MeshRenderer)).GetComponent<TextMesh>());
+            GameObject hiddenText = Child(emoji, "HiddenText", typeof(TextMesh), typeof(MeshRenderer));
+            hiddenText.transform.localScale = new Vector3(10f, 10f, 1f);
+            Set(emojiBubble, "_hiddenText", hiddenText.GetComponent<TextMesh>());
+            Set(Set(emojiBubble, "_scaleTime", 0.25f), "_typingSpeed", 0.05f);
+            prefabs._emojiDialogueBubble = emoji;
+
+            prefabs._animatingInputButton = Prefab(holder, "AnimatingInputButton", typeof(tk2dSprite));
+            prefabs._animatingInputButtonCanvas = Prefab(holder, "AnimatingInputButtonCanvas", typeof(RectTransform), typeof(PlatformAgnosticAnimatingButtonCanvas));
+            prefabs._emojiSprite = Prefab(holder, "EmojiSprite", typeof(tk2dSprite));
+            prefabs._emojiSpriteCanvas = Prefab(holder, "EmojiSpriteCanvas", typeof(RectTransform), typeof(Image));
+            prefabs._emojiCollection = Prefab(holder, "EmojiCollection", typeof(tk2dSpriteCollectionData)).GetComponent<tk2dSpriteCollectionData>();
+            Activate(prefabs.gameObject);
+        }
+
+        private static GameObject Prefab(GameObject holder, string name, params Type[] components) => Activate(Make(name, holder.transform, components));
 
         /// <summary>
         /// The credits screen: the manager reads the credits data and the scroller lays it out under its roots.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -11,8 +12,35 @@ public class SFXManager : MonoBehaviour
     public SFXVector _introCorruptionVector;
     public SFXVector _seedFreakoutVector;
 
+    [SerializeField]
+    private AudioSource _oneShotSource;
+    /// <summary>
+    /// Each effect's clip, under the effect's name.
+    /// </summary>
+    [SerializeField]
+    private List<AudioClip> _clips = new List<AudioClip>();
+
     private void Awake()
     {
         _instance = this;
+    }
+
+    public void PlayEmoji()
+    {
+        PlayOneShot("Emoji");
+    }
+
+    public void PlayEmojiBubble()
+    {
+        PlayOneShot("EmojiBubble");
+    }
+
+    private void PlayOneShot(string effect)
+    {
+        AudioClip clip = _clips.Find(c => c.name == effect);
+        if (clip != null)
+        {
+            _oneShotSource.PlayOneShot(clip);
+        }
     }
 }

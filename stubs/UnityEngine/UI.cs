@@ -49,7 +49,7 @@ namespace UnityEngine.UI
         public VerticalWrapMode verticalOverflow { get; set; }
         public TextGenerator cachedTextGenerator => _generator;
 
-        public override void Rebuild(CanvasUpdate update) => _generator.Populate(text, fontSize);
+        public override void Rebuild(CanvasUpdate update) => _generator.Populate(text, fontSize, rectTransform.sizeDelta.x);
     }
 
     public abstract class LayoutGroup : UIBehaviour

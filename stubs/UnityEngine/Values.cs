@@ -147,6 +147,11 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
+
+        /// <summary>The clips played over whatever the source plays, in order.</summary>
+        public readonly List<AudioClip> playedOneShots = new List<AudioClip>();
+
+        public void PlayOneShot(AudioClip clip) => playedOneShots.Add(clip);
     }
 
     public class AudioListener : Behaviour
@@ -194,15 +199,32 @@ namespace UnityEngine
         private UILineInfo[] _lines = new UILineInfo[0];
         private UICharInfo[] _characters = new UICharInfo[0];
 
-        /// <summary>Lays the text out: a line at each '\n', each character half the font size wide.</summary>
-        internal void Populate(string text, int fontSize)
+        /// <summary>
+        /// Lays the text out with each character half the font size wide: a line at each '\n', and a new
+        /// line at the start of a word that would run past the width.
+        /// </summary>
+        internal void Populate(string text, int fontSize, float width)
         {
             text ??= string.Empty;
+            float charWidth = fontSize * 0.5f;
             var lines = new List<UILineInfo> { new UILineInfo { startCharIdx = 0, height = fontSize } };
+            int lineStart = 0;
             for (int i = 0; i < text.Length; i++)
             {
                 if (text[i] == '\n')
-                    lines.Add(new UILineInfo { startCharIdx = i + 1, height = fontSize });
+                {
+                    lineStart = i + 1;
+                    lines.Add(new UILineInfo { startCharIdx = lineStart, height = fontSize });
+                }
+                else if (width > 0f && i > lineStart && text[i] != ' ' && text[i - 1] == ' ')
+                {
+                    int end = text.IndexOfAny(new[] { ' ', '\n' }, i);
+                    if (((end < 0 ? text.Length : end) - lineStart) * charWidth > width)
+                    {
+                        lineStart = i;
+                        lines.Add(new UILineInfo { startCharIdx = lineStart, height = fontSize });
+                    }
+                }
             }
             _lines = lines.ToArray();
             _characters = text.Select(c => new UICharInfo { charWidth = c == '\n' ? 0f : fontSize * 0.5f }).ToArray();

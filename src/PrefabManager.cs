@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// The prefabs and sprite collections that the game's scripts create things from.
+/// </summary>
+public class PrefabManager : MonoBehaviour
+{
+    public static PrefabManager instance;
+
+    [Header("Dialogue")]
+    public GameObject _textDialogueBubble;
+    public GameObject _emojiDialogueBubble;
+    public GameObject _animatingInputButton;
+    public GameObject _animatingInputButtonCanvas;
+    public GameObject _emojiSprite;
+    public GameObject _emojiSpriteCanvas;
+    public tk2dSpriteCollectionData _emojiCollection;
+
+    private void Awake()
+    {
+        instance = this;
+    }
+}
