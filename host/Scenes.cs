@@ -50,6 +50,10 @@ namespace Host
 
             GameObject ui = Make("UI", null, typeof(TitleScreen), typeof(OptionsRadial));
             Activate(Make("FadeImage", ui.transform, typeof(RectTransform), typeof(Image), typeof(FadeImage))).GetComponent<Image>().color = Color.clear;
+            Set(ui.AddComponent<MissionAcceptedUI>(), "_panel", Child(ui, "MissionAcceptedPanel"));
+            Set(ui.AddComponent<MissionCompleteUI>(), "_panel", Child(ui, "MissionCompletePanel"));
+            foreach (string panel in new[] { "MissionAcceptedPanel", "MissionCompletePanel" })
+                ui.transform.Find(panel).gameObject.SetActive(false);
             Activate(ui);
             BuildCredits(ui.transform);
 
@@ -101,13 +105,22 @@ namespace Host
 
             Activate(Make("EndGameFlying", null, typeof(EndGameFlying)));
             Activate(Make("DialogueManager", null, typeof(DialogueManager)));
+            Activate(Make("Missions", null, typeof(MissionManager), typeof(MissionDescriptionManager)));
+            GameObject missionGivers = Make("MissionMans", null, typeof(MissionMans));
+            Set(missionGivers.GetComponent<MissionMans>(), "_completedState", Child(missionGivers, "CompletedState"));
+            missionGivers.transform.GetChild(0).gameObject.SetActive(false);
+            Activate(missionGivers);
+            GameObject baseCamp = Make("BaseCamp", null);
+            GameObject holeRoom = Activate(Make("InsideMountainRoomHole", baseCamp.transform, typeof(InsideMountainRoomHole)));
+            Set(holeRoom.GetComponent<InsideMountainRoomHole>(), "_lockedDoor", Child(holeRoom, "LockedDoor"));
+            world._baseCamp = Activate(baseCamp);
             BuildPrefabs();
         }
 
         /// <summary>
         /// The effects the sound manager plays, each a blank placeholder clip.
         /// </summary>
-        public static readonly string[] SoundEffects = { "Emoji", "EmojiBubble" };
+        public static readonly string[] SoundEffects = { "Emoji", "EmojiBubble", "Discovery" };
 
         /// <summary>
         /// The prefabs, blank placeholders with the parts the scripts use. They sit under an inactive

@@ -4,4 +4,5 @@
 public class RunStats
 {
     public RunData CurrentRunData = new RunData();
+    public string CompletedMissionThisRunString = string.Empty;
 }

@@ -35,6 +35,11 @@ public class SFXManager : MonoBehaviour
         PlayOneShot("EmojiBubble");
     }
 
+    public void PlayDiscovery()
+    {
+        PlayOneShot("Discovery");
+    }
+
     private void PlayOneShot(string effect)
     {
         AudioClip clip = _clips.Find(c => c.name == effect);

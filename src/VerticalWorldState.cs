@@ -24,4 +24,25 @@ public class VerticalWorldState : MonoBehaviour
         PersistentGameManager.Instance.CurrentState = GameState.Playing;
         yield break;
     }
+
+    /// <summary>
+    /// Throws the ball up off the bar at the speed for the time given, back towards the world above.
+    /// </summary>
+    public void BallReturnToVerticalWorldLaunch(float speed, float duration)
+    {
+        StartCoroutine(BallLaunchRoutine(speed, duration));
+    }
+
+    private IEnumerator BallLaunchRoutine(float speed, float duration)
+    {
+        Ball ball = Ball.instance;
+        ball.BeginFlightKnockup();
+        ball._rigidbody2D.velocity = new Vector2(0f, speed);
+        for (float t = 0f; t < duration; t += Time.deltaTime)
+        {
+            yield return null;
+            ball.transform.position += new Vector3(0f, speed * Time.deltaTime, 0f);
+        }
+        ball._rigidbody2D.velocity = Vector2.zero;
+    }
 }

@@ -13,6 +13,7 @@ public class WorldSpawner : MonoBehaviour
     public BiomeSpawnData _summitBossSpawnData;
     public Transform _bottomOfWorldTransform;
     public float _environmentCullDistance = 2160f;
+    public GameObject _baseCamp;
 
     private void Awake()
     {
