@@ -50,6 +50,10 @@ namespace Host
 
             GameObject ui = Make("UI", null, typeof(TitleScreen), typeof(OptionsRadial));
             Activate(Make("FadeImage", ui.transform, typeof(RectTransform), typeof(Image), typeof(FadeImage))).GetComponent<Image>().color = Color.clear;
+            KillEnemiesChecklist checklist = ui.AddComponent<KillEnemiesChecklist>();
+            GameObject checklistRoot = Child(ui, "KillEnemiesChecklist");
+            Set(checklist, "_checklistRoot", checklistRoot);
+            Set(checklist, "_enemySprites", Enumerable.Range(0, 5).Select(i => Child(checklistRoot, "Enemy" + i, typeof(tk2dSprite)).GetComponent<tk2dSprite>()).ToArray());
             Set(ui.AddComponent<MissionAcceptedUI>(), "_panel", Child(ui, "MissionAcceptedPanel"));
             Set(ui.AddComponent<MissionCompleteUI>(), "_panel", Child(ui, "MissionCompletePanel"));
             foreach (string panel in new[] { "MissionAcceptedPanel", "MissionCompletePanel" })
@@ -71,7 +75,7 @@ namespace Host
             audio.AddComponent<MusicMetronome>();
 
             Activate(Make("GameManagers", null, typeof(UpgradeManager), typeof(PlayerState), typeof(HeartManager), typeof(MineralScoreManager),
-                typeof(EnemyManager), typeof(TransitionRecorder), typeof(DebugHelper)));
+                typeof(EnemyManager), typeof(TransitionRecorder), typeof(DebugHelper), typeof(LoadoutUI), typeof(OrbitalContainer)));
             Activate(Make("ResolutionAdjuster", null, typeof(ResolutionAdjuster)));
 
             GameObject spawner = Make("WorldSpawner", null, typeof(WorldSpawner));
@@ -85,6 +89,8 @@ namespace Host
 
             GameObject camera = Make("GameCamera", null, typeof(Camera), typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2D), typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2DShake));
             camera.transform.position = new Vector3(0f, 0f, -10f);
+            VerticalWorldState.instance._failKillEnemiesCinematic = Cinematic(camera);
+            VerticalWorldState.instance._showKillEnemiesCompleteCinematic = Cinematic(camera);
             Activate(camera);
 
             GameObject bar = Make("Bar", null, typeof(FullWidthBarController));
@@ -161,7 +167,18 @@ namespace Host
             prefabs._emojiSprite = Prefab(holder, "EmojiSprite", typeof(tk2dSprite));
             prefabs._emojiSpriteCanvas = Prefab(holder, "EmojiSpriteCanvas", typeof(RectTransform), typeof(Image));
             prefabs._emojiCollection = Prefab(holder, "EmojiCollection", typeof(tk2dSpriteCollectionData)).GetComponent<tk2dSpriteCollectionData>();
+            prefabs._killEnemiesZoneHelperArrow = Prefab(holder, "KillEnemiesZoneHelperArrow", typeof(KillEnemiesZoneHelperArrow));
             Activate(prefabs.gameObject);
+        }
+
+        /// <summary>
+        /// A camera cinematic with one target, whose place the script sets.
+        /// </summary>
+        private static Com.LuisPedroFonseca.ProCamera2D.ProCamera2DCinematics Cinematic(GameObject camera)
+        {
+            var cinematic = camera.AddComponent<Com.LuisPedroFonseca.ProCamera2D.ProCamera2DCinematics>();
+            cinematic.CinematicTargets.Add(new Com.LuisPedroFonseca.ProCamera2D.CinematicTarget { TargetTransform = new GameObject("CinematicTarget").transform });
+            return cinematic;
         }
 
         private static GameObject Prefab(GameObject holder, string name, params Type[] components) => Activate(Make(name, holder.transform, components));

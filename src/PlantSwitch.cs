@@ -16,6 +16,18 @@ public class PlantSwitch : MonoBehaviour
         _spring = spring;
     }
 
+    /// <summary>
+    /// Removes whatever is planted.
+    /// </summary>
+    public void Clear()
+    {
+        if (_spring != null)
+        {
+            Destroy(_spring.gameObject);
+            _spring = null;
+        }
+    }
+
     private void OnTriggerEnter2D(Collider2D other)
     {
         if (_spring == null)
@@ -38,8 +50,7 @@ public class PlantSwitch : MonoBehaviour
         }
         if (_spring.IsSingleUse)
         {
-            Destroy(_spring.gameObject);
-            _spring = null;
+            Clear();
         }
     }
 }

@@ -16,6 +16,9 @@ public class PrefabManager : MonoBehaviour
     public GameObject _emojiSpriteCanvas;
     public tk2dSpriteCollectionData _emojiCollection;
 
+    [Header("Training Zone")]
+    public GameObject _killEnemiesZoneHelperArrow;
+
     private void Awake()
     {
         instance = this;

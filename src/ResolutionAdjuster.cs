@@ -12,6 +12,11 @@ public class ResolutionAdjuster : MonoBehaviour
     private bool _horizontal = true;
     public bool Horizontal { get { return _horizontal; } }
 
+    /// <summary>
+    /// Holds the game camera's size while a cinematic has the camera.
+    /// </summary>
+    public bool _freezeGameCameraSizeUpdate;
+
     private void Awake()
     {
         _instance = this;

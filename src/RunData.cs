@@ -3,4 +3,5 @@
 /// </summary>
 public class RunData
 {
+    public bool HasClearedEnemyKillSection;
 }

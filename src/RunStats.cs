@@ -5,4 +5,5 @@ public class RunStats
 {
     public RunData CurrentRunData = new RunData();
     public string CompletedMissionThisRunString = string.Empty;
+    public bool CompletedTrainingCampThisRun;
 }

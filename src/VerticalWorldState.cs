@@ -1,4 +1,5 @@
 using System.Collections;
+using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 
 /// <summary>
@@ -9,6 +10,8 @@ public class VerticalWorldState : MonoBehaviour
     public static VerticalWorldState instance;
 
     public RunStats _currentRunStats = new RunStats();
+    public ProCamera2DCinematics _failKillEnemiesCinematic;
+    public ProCamera2DCinematics _showKillEnemiesCompleteCinematic;
 
     private void Awake()
     {

@@ -61,22 +61,13 @@ namespace UnityEngine
                 go.transform.root.gameObject.keptOnLoad = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in GameObject.all.ToList())
-            {
-                if (go.destroyed || !go.activeInHierarchy)
-                    continue;
-                if (go is T found)
-                    return found;
-                foreach (Component component in go.components)
-                {
-                    if (component is T match && !component.destroyed && (!(component is Behaviour b) || b.enabled))
-                        return match;
-                }
-            }
-            return null;
-        }
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+
+        /// <summary>The active objects and enabled components of the type, in creation order.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            GameObject.all.Where(go => !go.destroyed && go.activeInHierarchy)
+                .SelectMany(go => go is T self ? new[] { self } : go.components.OfType<T>())
+                .Where(found => !found.destroyed && (!(found is Behaviour b) || b.enabled)).ToArray();
 
         public static T Instantiate<T>(T original) where T : Object => Clone(original, null);
 
