@@ -75,7 +75,7 @@ namespace Host
             audio.AddComponent<MusicMetronome>();
 
             Activate(Make("GameManagers", null, typeof(UpgradeManager), typeof(PlayerState), typeof(HeartManager), typeof(MineralScoreManager),
-                typeof(EnemyManager), typeof(TransitionRecorder), typeof(DebugHelper), typeof(LoadoutUI), typeof(OrbitalContainer)));
+                typeof(EnemyManager), typeof(TransitionRecorder), typeof(DebugHelper), typeof(LoadoutUI), typeof(OrbitalContainer), typeof(InvestmentSuitManager)));
             Activate(Make("ResolutionAdjuster", null, typeof(ResolutionAdjuster)));
 
             GameObject spawner = Make("WorldSpawner", null, typeof(WorldSpawner));
@@ -119,6 +119,7 @@ namespace Host
             GameObject baseCamp = Make("BaseCamp", null);
             GameObject holeRoom = Activate(Make("InsideMountainRoomHole", baseCamp.transform, typeof(InsideMountainRoomHole)));
             Set(holeRoom.GetComponent<InsideMountainRoomHole>(), "_lockedDoor", Child(holeRoom, "LockedDoor"));
+            BuildCampGuide(baseCamp.transform);
             world._baseCamp = Activate(baseCamp);
             BuildPrefabs();
         }
@@ -126,7 +127,7 @@ namespace Host
         /// <summary>
         /// The effects the sound manager plays, each a blank placeholder clip.
         /// </summary>
-        public static readonly string[] SoundEffects = { "Emoji", "EmojiBubble", "Discovery" };
+        public static readonly string[] SoundEffects = { "Emoji", "EmojiBubble", "Discovery", "HeartPickup" };
 
         /// <summary>
         /// The prefabs, blank placeholders with the parts the scripts use. They sit under an inactive
@@ -167,8 +168,37 @@ namespace Host
             prefabs._emojiSprite = Prefab(holder, "EmojiSprite", typeof(tk2dSprite));
             prefabs._emojiSpriteCanvas = Prefab(holder, "EmojiSpriteCanvas", typeof(RectTransform), typeof(Image));
             prefabs._emojiCollection = Prefab(holder, "EmojiCollection", typeof(tk2dSpriteCollectionData)).GetComponent<tk2dSpriteCollectionData>();
+            prefabs._worldObjectsCollection = Prefab(holder, "WorldObjectsCollection", typeof(tk2dSpriteCollectionData)).GetComponent<tk2dSpriteCollectionData>();
+            prefabs._worldObjectsCollectionCamp = Prefab(holder, "WorldObjectsCollectionCamp", typeof(tk2dSpriteCollectionData)).GetComponent<tk2dSpriteCollectionData>();
+            prefabs._heartPickupFX = Prefab(holder, "HeartPickupFX", typeof(ParticleSystem));
+            GameObject upgradePickup = Prefab(holder, "UpgradePickup", typeof(BoxCollider2D), typeof(tk2dSprite), typeof(UpgradePickup));
+            upgradePickup.GetComponent<BoxCollider2D>().isTrigger = true;
+            prefabs._upgradePickup = upgradePickup;
+            prefabs._spentMineral = Prefab(holder, "SpentMineral");
+            Child(prefabs._spentMineral, "Sprite", typeof(tk2dSprite));
             prefabs._killEnemiesZoneHelperArrow = Prefab(holder, "KillEnemiesZoneHelperArrow", typeof(KillEnemiesZoneHelperArrow));
             Activate(prefabs.gameObject);
+        }
+
+        /// <summary>
+        /// The camp guide by its tent, with the backpack that holds its gift.
+        /// </summary>
+        private static void BuildCampGuide(Transform baseCamp)
+        {
+            GameObject guide = Make("Sherpa", baseCamp, typeof(Sherpa));
+            guide.transform.position = new Vector3(200f, 300f, 0f);
+            Sherpa sherpa = guide.GetComponent<Sherpa>();
+            Set(sherpa, "_bodySprite", Child(guide, "Body", typeof(tk2dSprite)).GetComponent<tk2dSprite>());
+            Set(sherpa, "_sleepingParticles", Child(guide, "SleepingParticles", typeof(ParticleSystem)).GetComponent<ParticleSystem>());
+            Set(sherpa, "_tentZPositionModifier", Child(guide, "Tent", typeof(VerticalZPositionModifier)).GetComponent<VerticalZPositionModifier>());
+            Set(sherpa, "_promptTransform", Child(guide, "Prompt").transform);
+            Set(sherpa, "_startledConversationKey", "Sherpa_Startled");
+            Set(sherpa, "_sorryConversationKey", "Sherpa_Sorry");
+            GameObject backpack = Child(guide, "Backpack", typeof(tk2dSprite));
+            Set(sherpa, "_sherpaBackpack", backpack.GetComponent<tk2dSprite>());
+            Set(sherpa, "_heartSuitSpawnTransform", backpack.transform);
+            Set(sherpa, "_heartSuitPauseTransform", Child(guide, "HeartSuitPause").transform);
+            Activate(guide);
         }
 
         /// <summary>

@@ -16,6 +16,13 @@ public class PrefabManager : MonoBehaviour
     public GameObject _emojiSpriteCanvas;
     public tk2dSpriteCollectionData _emojiCollection;
 
+    [Header("World")]
+    public tk2dSpriteCollectionData _worldObjectsCollection;
+    public tk2dSpriteCollectionData _worldObjectsCollectionCamp;
+    public GameObject _heartPickupFX;
+    public GameObject _upgradePickup;
+    public GameObject _spentMineral;
+
     [Header("Training Zone")]
     public GameObject _killEnemiesZoneHelperArrow;
 

@@ -4,4 +4,5 @@
 public class RunData
 {
     public bool HasClearedEnemyKillSection;
+    public bool HasClearedBasecamp;
 }

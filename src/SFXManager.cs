@@ -40,6 +40,11 @@ public class SFXManager : MonoBehaviour
         PlayOneShot("Discovery");
     }
 
+    public void PlayHeartPickup()
+    {
+        PlayOneShot("HeartPickup");
+    }
+
     private void PlayOneShot(string effect)
     {
         AudioClip clip = _clips.Find(c => c.name == effect);

@@ -14,8 +14,8 @@ public class UpgradeManager : MonoBehaviour
 
     private const int BOSS_TEST_SET_SIZE = 3;
 
-    private readonly List<UpgradeType> _grantedUpgrades = new List<UpgradeType>();
-    public List<UpgradeType> GrantedUpgrades { get { return _grantedUpgrades; } }
+    private readonly List<ActiveUpgrade> _activeUpgrades = new List<ActiveUpgrade>();
+    public List<ActiveUpgrade> ActiveUpgrades { get { return _activeUpgrades; } }
 
     private void Awake()
     {
@@ -30,7 +30,7 @@ public class UpgradeManager : MonoBehaviour
         List<UpgradeType> plantable = new List<UpgradeType>();
         foreach (UpgradeType type in Enum.GetValues(typeof(UpgradeType)))
         {
-            if (Enum.IsDefined(typeof(GameUpgradeTypeFlags), type.ToString()) && !_grantedUpgrades.Contains(type))
+            if (Enum.IsDefined(typeof(GameUpgradeTypeFlags), type.ToString()) && !_activeUpgrades.Exists(u => u.Type == type))
             {
                 plantable.Add(type);
             }
@@ -38,9 +38,14 @@ public class UpgradeManager : MonoBehaviour
         for (int i = 0; i < BOSS_TEST_SET_SIZE && plantable.Count > 0; i++)
         {
             int index = UnityEngine.Random.Range(0, plantable.Count);
-            _grantedUpgrades.Add(plantable[index]);
+            GainUpgrade(new ActiveUpgrade(plantable[index], -1));
             plantable.RemoveAt(index);
         }
+    }
+
+    public void GainUpgrade(ActiveUpgrade upgrade)
+    {
+        _activeUpgrades.Add(upgrade);
     }
 
     private static GameUpgradeTypeFlags AllUpgradeFlags()

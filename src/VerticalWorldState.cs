@@ -24,6 +24,12 @@ public class VerticalWorldState : MonoBehaviour
     public IEnumerator InitializeGame()
     {
         _currentRunStats = new RunStats();
+        _currentRunStats.CurrentRunData.HasClearedBasecamp = PersistentGameManager.Instance.GetHasClearedBasecamp();
+        Sherpa campGuide = FindObjectOfType<Sherpa>();
+        if (campGuide != null)
+        {
+            campGuide.Init(new TSRandom(Random.Range(0, int.MaxValue)));
+        }
         PersistentGameManager.Instance.CurrentState = GameState.Playing;
         yield break;
     }

@@ -39,12 +39,12 @@ namespace Game.Tests
             Boot();
             DebugHelper.Instance.SetUpBossTestItemState();
             Assert.InRange(HeartManager.instance.NumHearts, 5, 7);
-            Assert.Equal(3, UpgradeManager.Instance.GrantedUpgrades.Distinct().Count());
+            Assert.Equal(3, UpgradeManager.Instance.ActiveUpgrades.Select(u => u.Type).Distinct().Count());
             Assert.InRange(MineralScoreManager.Instance.MineralScore, 10, 49);
 
             DebugHelper.Instance._startWithAllSuits = true;
             DebugHelper.Instance.SetUpBossTestItemState();
-            Assert.Equal(3, UpgradeManager.Instance.GrantedUpgrades.Count);
+            Assert.Equal(3, UpgradeManager.Instance.ActiveUpgrades.Count);
             Assert.InRange(MineralScoreManager.Instance.MineralScore, 20, 98);
         }
 
