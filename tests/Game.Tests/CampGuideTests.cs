@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using InControl;
 using UnityEngine;
 using Xunit;
 using static Host.Scenes;
@@ -15,14 +14,6 @@ namespace Game.Tests
             Guide.transform.parent.GetComponentsInChildren<InteractiveDialoguePrompt>(true).SingleOrDefault(p => p.name == "InteractiveDialogue_" + key);
 
         private static string Sprite(string field) => ((tk2dSprite)Get(Guide, field)).CurrentSpriteName;
-
-        private static void Press()
-        {
-            InputManager.ActiveDevice.Action1.Value = 1f;
-            Frames(1);
-            InputManager.ActiveDevice.Action1.Value = 0f;
-            Frames(1);
-        }
 
         [Fact]
         public void BeforeTheCampIsClearedTheGuideSleepsBesideItsGift()

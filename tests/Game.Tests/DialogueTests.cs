@@ -1,5 +1,4 @@
 using System.Linq;
-using InControl;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -9,14 +8,6 @@ namespace Game.Tests
 {
     public class DialogueTests : EngineTest
     {
-        private static void Press()
-        {
-            InputManager.ActiveDevice.Action1.Value = 1f;
-            Frames(1);
-            InputManager.ActiveDevice.Action1.Value = 0f;
-            Frames(1);
-        }
-
         private static T Bubble<T>(GameObject prefab, InteractiveDialoguePrompt owner) where T : IMapDialogue
         {
             GameObject bubble = Object.Instantiate(prefab);

@@ -43,6 +43,15 @@ namespace Game.Tests
                 EngineLoop.Step(1f / 60f);
         }
 
+        /// <summary>Presses the action button for a frame and lets it go for a frame.</summary>
+        protected static void Press()
+        {
+            InControl.InputManager.ActiveDevice.Action1.Value = 1f;
+            Frames(1);
+            InControl.InputManager.ActiveDevice.Action1.Value = 0f;
+            Frames(1);
+        }
+
         protected static void Seconds(float seconds) => Frames((int)Math.Ceiling(seconds * 60f));
 
         protected string SaveFile => Path.Combine(DataFolder, "playersavedata.tumbleseed");

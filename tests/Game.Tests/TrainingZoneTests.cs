@@ -1,5 +1,4 @@
 using System.Linq;
-using InControl;
 using UnityEngine;
 using Xunit;
 using static Host.Scenes;
@@ -55,14 +54,6 @@ namespace Game.Tests
         }
 
         private GameObject Prompt(string key) => _zone.GetComponentsInChildren<InteractiveDialoguePrompt>(true).Single(p => p.name == "InteractiveDialogue_" + key).gameObject;
-
-        private static void Press()
-        {
-            InputManager.ActiveDevice.Action1.Value = 1f;
-            Frames(1);
-            InputManager.ActiveDevice.Action1.Value = 0f;
-            Frames(1);
-        }
 
         private string[] Sprites(string field, object owner) => ((tk2dSprite[])Get(owner, field)).Select(s => s.gameObject.activeSelf ? s.CurrentSpriteName : null).ToArray();
 
