@@ -68,6 +68,7 @@ namespace Host
             SFXManager sfx = audio.GetComponent<SFXManager>();
             sfx._introCorruptionVector = Set(new SFXVector(), "_source", Child(audio, "IntroCorruption").AddComponent<AudioSource>());
             sfx._seedFreakoutVector = Set(new SFXVector(), "_source", Child(audio, "SeedFreakout").AddComponent<AudioSource>());
+            sfx._laserVector = Set(new SFXVector(), "_source", Child(audio, "Laser").AddComponent<AudioSource>());
             Set(sfx, "_oneShotSource", Child(audio, "OneShots").AddComponent<AudioSource>());
             Set(sfx, "_clips", SoundEffects.Select(effect => new AudioClip { name = effect }).ToList());
             Activate(audio);
@@ -108,6 +109,7 @@ namespace Host
             seed._flySprite.SetActive(false);
             seed._waterRippleParticles = Child(ball, "WaterRipples").AddComponent<ParticleSystem>();
             Activate(ball);
+            Set(EnemyManager.Instance, "_enemyTargets", new System.Collections.Generic.List<GameObject> { ball });
 
             Activate(Make("EndGameFlying", null, typeof(EndGameFlying)));
             Activate(Make("DialogueManager", null, typeof(DialogueManager)));
@@ -127,7 +129,7 @@ namespace Host
         /// <summary>
         /// The effects the sound manager plays, each a blank placeholder clip.
         /// </summary>
-        public static readonly string[] SoundEffects = { "Emoji", "EmojiBubble", "Discovery", "HeartPickup" };
+        public static readonly string[] SoundEffects = { "Emoji", "EmojiBubble", "Discovery", "HeartPickup", "LaserStart", "BombExplode" };
 
         /// <summary>
         /// The prefabs, blank placeholders with the parts the scripts use. They sit under an inactive
@@ -176,6 +178,12 @@ namespace Host
             prefabs._upgradePickup = upgradePickup;
             prefabs._spentMineral = Prefab(holder, "SpentMineral");
             Child(prefabs._spentMineral, "Sprite", typeof(tk2dSprite));
+            prefabs._cannonProjectileHitFX = Prefab(holder, "CannonProjectileHitFX", typeof(ParticleSystem));
+            prefabs._bigParticleHitFX = Prefab(holder, "BigParticleHitFX", typeof(ParticleSystem));
+            GameObject pollen = Prefab(holder, "PollenGasField", typeof(CircleCollider2D), typeof(PollenGasField));
+            pollen.GetComponent<CircleCollider2D>().isTrigger = true;
+            pollen.layer = LayerMask.NameToLayer("Weapon");
+            prefabs._pollenGasField = pollen;
             prefabs._killEnemiesZoneHelperArrow = Prefab(holder, "KillEnemiesZoneHelperArrow", typeof(KillEnemiesZoneHelperArrow));
             Activate(prefabs.gameObject);
         }

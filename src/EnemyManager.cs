@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -15,8 +16,32 @@ public class EnemyManager : MonoBehaviour
         set { _freeze = value; }
     }
 
+    /// <summary>
+    /// What the enemies chase.
+    /// </summary>
+    [SerializeField]
+    private List<GameObject> _enemyTargets = new List<GameObject>();
+
     private void Awake()
     {
         _instance = this;
+    }
+
+    /// <summary>
+    /// The nearest active target, or null when there is none.
+    /// </summary>
+    public GameObject GetNearestEnemyTarget(Vector3 position)
+    {
+        GameObject nearest = null;
+        float nearestDistance = float.MaxValue;
+        foreach (GameObject target in _enemyTargets)
+        {
+            if (target != null && target.activeInHierarchy && Vector3.Distance(position, target.transform.position) < nearestDistance)
+            {
+                nearest = target;
+                nearestDistance = Vector3.Distance(position, target.transform.position);
+            }
+        }
+        return nearest;
     }
 }

@@ -23,6 +23,11 @@ public class PrefabManager : MonoBehaviour
     public GameObject _upgradePickup;
     public GameObject _spentMineral;
 
+    [Header("Weapons")]
+    public GameObject _cannonProjectileHitFX;
+    public GameObject _bigParticleHitFX;
+    public GameObject _pollenGasField;
+
     [Header("Training Zone")]
     public GameObject _killEnemiesZoneHelperArrow;
 

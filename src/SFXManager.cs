@@ -11,6 +11,7 @@ public class SFXManager : MonoBehaviour
 
     public SFXVector _introCorruptionVector;
     public SFXVector _seedFreakoutVector;
+    public SFXVector _laserVector;
 
     [SerializeField]
     private AudioSource _oneShotSource;
@@ -23,6 +24,24 @@ public class SFXManager : MonoBehaviour
     private void Awake()
     {
         _instance = this;
+    }
+
+    /// <summary>
+    /// The laser loop plays while something asks for it each frame.
+    /// </summary>
+    private void LateUpdate()
+    {
+        _laserVector.PlayWhileRequested();
+    }
+
+    public void PlayLaserStart()
+    {
+        PlayOneShot("LaserStart");
+    }
+
+    public void PlayBombExplode()
+    {
+        PlayOneShot("BombExplode");
     }
 
     public void PlayEmoji()
