@@ -54,6 +54,10 @@ namespace Host
             GameObject checklistRoot = Child(ui, "KillEnemiesChecklist");
             Set(checklist, "_checklistRoot", checklistRoot);
             Set(checklist, "_enemySprites", Enumerable.Range(0, 5).Select(i => Child(checklistRoot, "Enemy" + i, typeof(tk2dSprite)).GetComponent<tk2dSprite>()).ToArray());
+            Set(ui.AddComponent<HeartHUD>(), "_heartIcons", Enumerable.Range(0, 10).Select(i => Child(ui, "Heart" + i)).ToArray());
+            Set(ui.AddComponent<McGuffinUI>(), "_collectedMarks", Enumerable.Range(0, 5).Select(i => Child(ui, "McGuffin" + i)).ToArray());
+            foreach (int i in Enumerable.Range(0, 5))
+                ui.transform.Find("McGuffin" + i).gameObject.SetActive(false);
             Set(ui.AddComponent<MissionAcceptedUI>(), "_panel", Child(ui, "MissionAcceptedPanel"));
             Set(ui.AddComponent<MissionCompleteUI>(), "_panel", Child(ui, "MissionCompletePanel"));
             foreach (string panel in new[] { "MissionAcceptedPanel", "MissionCompletePanel" })
@@ -76,7 +80,7 @@ namespace Host
             audio.AddComponent<MusicMetronome>();
 
             Activate(Make("GameManagers", null, typeof(UpgradeManager), typeof(PlayerState), typeof(HeartManager), typeof(MineralScoreManager),
-                typeof(EnemyManager), typeof(TransitionRecorder), typeof(DebugHelper), typeof(LoadoutUI), typeof(OrbitalContainer), typeof(InvestmentSuitManager)));
+                typeof(EnemyManager), typeof(TransitionRecorder), typeof(DebugHelper), typeof(LoadoutUI), typeof(OrbitalContainer), typeof(InvestmentSuitManager), typeof(RumbleManager)));
             Activate(Make("ResolutionAdjuster", null, typeof(ResolutionAdjuster)));
 
             GameObject spawner = Make("WorldSpawner", null, typeof(WorldSpawner));
@@ -129,7 +133,7 @@ namespace Host
         /// <summary>
         /// The effects the sound manager plays, each a blank placeholder clip.
         /// </summary>
-        public static readonly string[] SoundEffects = { "Emoji", "EmojiBubble", "Discovery", "HeartPickup", "LaserStart", "BombExplode" };
+        public static readonly string[] SoundEffects = { "Emoji", "EmojiBubble", "Discovery", "HeartPickup", "LaserStart", "BombExplode", "McGuffinPickup", "FallSequenceKlunk" };
 
         /// <summary>
         /// The prefabs, blank placeholders with the parts the scripts use. They sit under an inactive
@@ -184,6 +188,8 @@ namespace Host
             pollen.GetComponent<CircleCollider2D>().isTrigger = true;
             pollen.layer = LayerMask.NameToLayer("Weapon");
             prefabs._pollenGasField = pollen;
+            prefabs._holeHeartBreakFX = Prefab(holder, "HoleHeartBreakFX", typeof(RectTransform), typeof(Image), typeof(PoisoHeartbreakOverlayFX));
+            prefabs._holeSkullAndCrossbonesFX = Prefab(holder, "HoleSkullAndCrossbonesFX", typeof(RectTransform), typeof(Image), typeof(PoisoHeartbreakOverlayFX));
             prefabs._killEnemiesZoneHelperArrow = Prefab(holder, "KillEnemiesZoneHelperArrow", typeof(KillEnemiesZoneHelperArrow));
             Activate(prefabs.gameObject);
         }

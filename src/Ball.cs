@@ -30,6 +30,36 @@ public class Ball : MonoBehaviour
     }
 
     /// <summary>
+    /// The ball hands its trigger contacts to whatever it touches that can take them.
+    /// </summary>
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        ICollidable collidable = other.GetComponent<ICollidable>();
+        if (collidable != null)
+        {
+            collidable.EnterAction(gameObject);
+        }
+    }
+
+    private void OnTriggerStay2D(Collider2D other)
+    {
+        ICollidable collidable = other.GetComponent<ICollidable>();
+        if (collidable != null)
+        {
+            collidable.StayAction(gameObject);
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D other)
+    {
+        ICollidable collidable = other.GetComponent<ICollidable>();
+        if (collidable != null)
+        {
+            collidable.ExitAction(gameObject);
+        }
+    }
+
+    /// <summary>
     /// Back on the bar at rest, as at the start of a new mountain.
     /// </summary>
     public void ResetStateNewMountain()

@@ -22,6 +22,8 @@ public class PrefabManager : MonoBehaviour
     public GameObject _heartPickupFX;
     public GameObject _upgradePickup;
     public GameObject _spentMineral;
+    public GameObject _holeHeartBreakFX;
+    public GameObject _holeSkullAndCrossbonesFX;
 
     [Header("Weapons")]
     public GameObject _cannonProjectileHitFX;

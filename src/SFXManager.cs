@@ -64,6 +64,16 @@ public class SFXManager : MonoBehaviour
         PlayOneShot("HeartPickup");
     }
 
+    public void PlayMcGuffinPickup()
+    {
+        PlayOneShot("McGuffinPickup");
+    }
+
+    public void PlayFallSequenceKlunk()
+    {
+        PlayOneShot("FallSequenceKlunk");
+    }
+
     private void PlayOneShot(string effect)
     {
         AudioClip clip = _clips.Find(c => c.name == effect);
