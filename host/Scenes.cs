@@ -80,7 +80,16 @@ namespace Host
             audio.AddComponent<MusicMetronome>();
 
             Activate(Make("GameManagers", null, typeof(UpgradeManager), typeof(PlayerState), typeof(HeartManager), typeof(MineralScoreManager),
-                typeof(EnemyManager), typeof(TransitionRecorder), typeof(DebugHelper), typeof(LoadoutUI), typeof(OrbitalContainer), typeof(InvestmentSuitManager), typeof(RumbleManager)));
+                typeof(EnemyManager), typeof(TransitionRecorder), typeof(DebugHelper), typeof(LoadoutUI), typeof(OrbitalContainer), typeof(InvestmentSuitManager), typeof(RumbleManager), typeof(TimeManager)));
+            GameObject depth = Make("StaticZManager", null, typeof(StaticZManager));
+            Set(depth.GetComponent<StaticZManager>(), "_zTable", new System.Collections.Generic.List<ZObj>
+            {
+                new ZObj { _layer = ZLayer.Bar, _zValue = -50f },
+                new ZObj { _layer = ZLayer.Walls, _zValue = 10f },
+                new ZObj { _layer = ZLayer.Holes, _zValue = 20f },
+                new ZObj { _layer = ZLayer.Backgrounds, _zValue = 100f }
+            });
+            Activate(depth);
             Activate(Make("ResolutionAdjuster", null, typeof(ResolutionAdjuster)));
 
             GameObject spawner = Make("WorldSpawner", null, typeof(WorldSpawner));
@@ -92,7 +101,7 @@ namespace Host
             world._summitBossSpawnData._topOfBiomeTransform.position = new Vector3(0f, 40000f, 0f);
             Activate(spawner);
 
-            GameObject camera = Make("GameCamera", null, typeof(Camera), typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2D), typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2DShake));
+            GameObject camera = Make("GameCamera", null, typeof(Camera), typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2D), typeof(Com.LuisPedroFonseca.ProCamera2D.ProCamera2DShake), typeof(CameraManager));
             camera.transform.position = new Vector3(0f, 0f, -10f);
             VerticalWorldState.instance._failKillEnemiesCinematic = Cinematic(camera);
             VerticalWorldState.instance._showKillEnemiesCompleteCinematic = Cinematic(camera);
@@ -133,7 +142,7 @@ namespace Host
         /// <summary>
         /// The effects the sound manager plays, each a blank placeholder clip.
         /// </summary>
-        public static readonly string[] SoundEffects = { "Emoji", "EmojiBubble", "Discovery", "HeartPickup", "LaserStart", "BombExplode", "McGuffinPickup", "FallSequenceKlunk" };
+        public static readonly string[] SoundEffects = { "Emoji", "EmojiBubble", "Discovery", "HeartPickup", "LaserStart", "BombExplode", "McGuffinPickup", "FallSequenceKlunk", "TSBlink1", "TSBlink2", "TSBlink3" };
 
         /// <summary>
         /// The prefabs, blank placeholders with the parts the scripts use. They sit under an inactive
@@ -190,6 +199,19 @@ namespace Host
             prefabs._pollenGasField = pollen;
             prefabs._holeHeartBreakFX = Prefab(holder, "HoleHeartBreakFX", typeof(RectTransform), typeof(Image), typeof(PoisoHeartbreakOverlayFX));
             prefabs._holeSkullAndCrossbonesFX = Prefab(holder, "HoleSkullAndCrossbonesFX", typeof(RectTransform), typeof(Image), typeof(PoisoHeartbreakOverlayFX));
+            foreach (string biome in new[] { "Prairie", "Forest", "Jungle", "Desert", "Snow" })
+            {
+                GameObject wallSprite = Prefab(holder, "SideWallSprite" + biome, typeof(tk2dSprite), typeof(SideWallSprite));
+                SideWallSprite sprite = wallSprite.GetComponent<SideWallSprite>();
+                sprite._smallSpriteNames = new System.Collections.Generic.List<string> { biome.ToLowerInvariant() + "_small_1", biome.ToLowerInvariant() + "_small_2" };
+                sprite._mediumSpriteNames = new System.Collections.Generic.List<string> { biome.ToLowerInvariant() + "_medium_1" };
+                sprite._largeSpriteNames = new System.Collections.Generic.List<string> { biome.ToLowerInvariant() + "_large_1" };
+                sprite._giantSpriteNames = new System.Collections.Generic.List<string>();
+                typeof(PrefabManager).GetField("_sideWallSprite" + biome).SetValue(prefabs, wallSprite);
+            }
+            prefabs._sideWallSpriteVolcano = Prefab(holder, "SideWallSpriteVolcano", typeof(VolcanoSideWallSprite));
+            prefabs._lavaBubbleLargeFX = Prefab(holder, "LavaBubbleLargeFX", typeof(ParticleSystem));
+            prefabs._lavaSteamFX = Prefab(holder, "LavaSteamFX", typeof(ParticleSystem));
             prefabs._killEnemiesZoneHelperArrow = Prefab(holder, "KillEnemiesZoneHelperArrow", typeof(KillEnemiesZoneHelperArrow));
             Activate(prefabs.gameObject);
         }

@@ -30,6 +30,16 @@ public class PrefabManager : MonoBehaviour
     public GameObject _bigParticleHitFX;
     public GameObject _pollenGasField;
 
+    [Header("Side Walls")]
+    public GameObject _sideWallSpritePrairie;
+    public GameObject _sideWallSpriteForest;
+    public GameObject _sideWallSpriteJungle;
+    public GameObject _sideWallSpriteDesert;
+    public GameObject _sideWallSpriteSnow;
+    public GameObject _sideWallSpriteVolcano;
+    public GameObject _lavaBubbleLargeFX;
+    public GameObject _lavaSteamFX;
+
     [Header("Training Zone")]
     public GameObject _killEnemiesZoneHelperArrow;
 

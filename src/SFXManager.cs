@@ -74,6 +74,21 @@ public class SFXManager : MonoBehaviour
         PlayOneShot("FallSequenceKlunk");
     }
 
+    public void PlayTSBlink1()
+    {
+        PlayOneShot("TSBlink1");
+    }
+
+    public void PlayTSBlink2()
+    {
+        PlayOneShot("TSBlink2");
+    }
+
+    public void PlayTSBlink3()
+    {
+        PlayOneShot("TSBlink3");
+    }
+
     private void PlayOneShot(string effect)
     {
         AudioClip clip = _clips.Find(c => c.name == effect);
