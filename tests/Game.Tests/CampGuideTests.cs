@@ -52,7 +52,7 @@ namespace Game.Tests
             Frames(1);
             Assert.False(Prompt("Sherpa_Startled").gameObject.activeSelf || Ball.instance.gameObject.activeSelf);
             Assert.Equal(3, HeartManager.instance.NumHearts);
-            Assert.Equal(1, SFXManager.Instance.GetComponentsInChildren<AudioSource>().Sum(s => s.playedOneShots.Count(c => c.name == "HeartPickup")));
+            Assert.Equal(1, Played("HeartPickup"));
             Assert.Equal(Ball.instance.transform.position, Object.FindObjectsOfType<ParticleSystem>().Last().transform.position);
             Seconds(1.55f);
             UpgradePickup gift = Object.FindObjectOfType<UpgradePickup>();

@@ -17,18 +17,8 @@ namespace Game.Tests
             return Activate(worm).GetComponent<T>();
         }
 
-        private static GameObject Body(string name, Vector3 position, Vector2 size, string layer = "Default", params System.Type[] components)
-        {
-            GameObject go = Make(name, null, new[] { typeof(BoxCollider2D) }.Concat(components).ToArray());
-            go.layer = LayerMask.NameToLayer(layer);
-            go.transform.position = position;
-            go.GetComponent<BoxCollider2D>().size = size;
-            go.GetComponent<BoxCollider2D>().isTrigger = true;
-            return go;
-        }
-
         private static Creature Enemy(Vector3 position, string layer, int health) =>
-            Set(Activate(Body("creature", position, Vector2.one * 10f, layer, typeof(Creature))).GetComponent<Creature>(), "_health", health);
+            Set(Activate(Box("creature", position, Vector2.one * 10f, layer, typeof(Creature))).GetComponent<Creature>(), "_health", health);
 
         private static Vector3 Head(WormBase worm) => ((Transform)Get(worm, "_dummyTransform")).position;
 
@@ -42,9 +32,6 @@ namespace Game.Tests
             while (Time.time % 4f < from || Time.time % 4f > from + 0.05f)
                 Frames(1);
         }
-
-        private static int Played(string effect) =>
-            SFXManager.Instance.GetComponentsInChildren<AudioSource>().Sum(s => s.playedOneShots.Count(c => c.name == effect));
 
         [Fact]
         public void TheInchWormInchesAndTurnsTowardsTheBallItCanSee()
@@ -68,7 +55,7 @@ namespace Game.Tests
             Assert.Equal(before, Head(worm));
             Assert.InRange(Length(worm), 135f, 150f);
 
-            Activate(Body("wall", new Vector3(300f, 5000f, 0f), new Vector2(20f, 2000f), "Wall"));
+            Activate(Box("wall", new Vector3(300f, 5000f, 0f), new Vector2(20f, 2000f), "Wall"));
             UntilPhase(0.1f);
             worm.GetPercentageBodyInfo(0f, out _, out float heading);
             Frames(30);
@@ -80,8 +67,8 @@ namespace Game.Tests
         public void TheNinetyWormTurnsAtWallsToTheOpenSideAndCoversItsRunsWithColliders()
         {
             Boot();
-            Activate(Body("floor", new Vector3(0f, 4850f, 0f), new Vector2(400f, 20f), "Wall"));
-            Activate(Body("left wall", new Vector3(60f, 4900f, 0f), new Vector2(20f, 400f), "Wall"));
+            Activate(Box("floor", new Vector3(0f, 4850f, 0f), new Vector2(400f, 20f), "Wall"));
+            Activate(Box("left wall", new Vector3(60f, 4900f, 0f), new Vector2(20f, 400f), "Wall"));
             NinetyWorm worm = Worm<NinetyWorm>(new Vector3(0f, 5000f, 0f), 450f);
             Set(worm, "turnTimeRange", new Vector2(100f, 100f));
             Set(worm, "_currentDesiredTime", 100f);
@@ -157,7 +144,7 @@ namespace Game.Tests
             Activate(beam);
             Frames(1);
             Assert.Equal(1000f / 16f, beam.transform.localScale.x);
-            Activate(Body("wall", new Vector3(330f, 7000f, 0f), new Vector2(20f, 100f), "Wall"));
+            Activate(Box("wall", new Vector3(330f, 7000f, 0f), new Vector2(20f, 100f), "Wall"));
             Frames(1);
             Assert.Equal(20f, beam.transform.localScale.x, 3);
             Ball.instance.transform.position = new Vector3(5f, 7000f, 0f);
@@ -169,14 +156,14 @@ namespace Game.Tests
         public void CannonBulletsStopAtShieldsAndWallsButPassCreatures()
         {
             Boot();
-            GameObject shield = Activate(Body("shield", new Vector3(100f, 8000f, 0f), new Vector2(10f, 100f), "Default", typeof(Shield)));
+            GameObject shield = Activate(Box("shield", new Vector3(100f, 8000f, 0f), new Vector2(10f, 100f), "Default", typeof(Shield)));
             Creature creature = Enemy(new Vector3(50f, 8000f, 0f), "Enemy", 3);
             CreatureCollider creatureCollider = creature.gameObject.AddComponent<CreatureCollider>();
             (creatureCollider._creature, creatureCollider._isCreatureVulnerability) = (creature, true);
-            Activate(Body("wall", new Vector3(-50f, 8000f, 0f), new Vector2(10f, 100f), "Wall"));
+            Activate(Box("wall", new Vector3(-50f, 8000f, 0f), new Vector2(10f, 100f), "Wall"));
             CannonBullet Fire(Vector2 direction)
             {
-                GameObject bullet = Body("bullet", new Vector3(0f, 8000f, 0f), Vector2.one * 4f, "Default", typeof(CannonBullet));
+                GameObject bullet = Box("bullet", new Vector3(0f, 8000f, 0f), Vector2.one * 4f, "Default", typeof(CannonBullet));
                 Set(bullet.GetComponent<CannonBullet>(), "_data", new ProjectileData { _travelDir = direction, _speed = 600f, _lifespan = 5f, _hitsCreatures = true, _hitsShieldBlockers = true });
                 return Activate(bullet).GetComponent<CannonBullet>();
             }
@@ -198,7 +185,7 @@ namespace Game.Tests
             Boot();
             foreach (System.Type weapon in new[] { typeof(VineLaser), typeof(PollenGasField), typeof(VineMine) })
             {
-                GameObject trap = Activate(Body(weapon.Name, new Vector3(0f, 9000f, 0f), Vector2.one * 20f, "Weapon", weapon));
+                GameObject trap = Activate(Box(weapon.Name, new Vector3(0f, 9000f, 0f), Vector2.one * 20f, "Weapon", weapon));
                 Creature friend = Enemy(new Vector3(0f, 9000f, 0f), "Default", 2);
                 Creature enemy = Enemy(new Vector3(0f, 9000f, 0f), "Enemy", 2);
                 Frames(2);
@@ -221,7 +208,7 @@ namespace Game.Tests
         public void ThePollenGasserReleasesAGrowingFieldThenCoolsDown()
         {
             Boot();
-            GameObject gasser = Body("gasser", new Vector3(0f, 9500f, 0f), Vector2.one * 20f, "Default", typeof(tk2dSprite), typeof(PollenGasser));
+            GameObject gasser = Box("gasser", new Vector3(0f, 9500f, 0f), Vector2.one * 20f, "Default", typeof(tk2dSprite), typeof(PollenGasser));
             PollenGasser pollen = gasser.GetComponent<PollenGasser>();
             Set(Set(Set(Set(pollen, "_cooldownTime", 3f), "_pollenScale", 4f), "_pollenGrowTime", 0.5f), "_pollenLifeTime", 2f);
             Activate(gasser);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using CrossPlatform;
 using UnityEngine;
 using Xunit;
@@ -53,6 +54,21 @@ namespace Game.Tests
         }
 
         protected static void Seconds(float seconds) => Frames((int)Math.Ceiling(seconds * 60f));
+
+        /// <summary>An inactive object with a trigger box of the size, on the layer.</summary>
+        protected static GameObject Box(string name, Vector3 position, Vector2 size, string layer = "Default", params Type[] components)
+        {
+            GameObject go = Host.Scenes.Make(name, null, new[] { typeof(BoxCollider2D) }.Concat(components).ToArray());
+            go.layer = LayerMask.NameToLayer(layer);
+            go.transform.position = position;
+            go.GetComponent<BoxCollider2D>().size = size;
+            go.GetComponent<BoxCollider2D>().isTrigger = true;
+            return go;
+        }
+
+        /// <summary>How often the sound manager has played the effect.</summary>
+        protected static int Played(string effect) =>
+            SFXManager.Instance.GetComponentsInChildren<AudioSource>().Sum(s => s.playedOneShots.Count(c => c.name == effect));
 
         protected string SaveFile => Path.Combine(DataFolder, "playersavedata.tumbleseed");
 

@@ -16,9 +16,6 @@ namespace Game.Tests
 
         private static bool PanelShown(string name) => Object.FindObjectOfType<TitleScreen>().transform.Find(name).gameObject.activeSelf;
 
-        private static int Played(string effect) =>
-            SFXManager.Instance.GetComponentsInChildren<AudioSource>().Sum(s => s.playedOneShots.Count(c => c.name == effect));
-
         [Fact]
         public void AMissionIsEngagedProgressedCompletedAndAdvanced()
         {

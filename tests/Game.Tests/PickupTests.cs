@@ -7,29 +7,17 @@ namespace Game.Tests
 {
     public class PickupTests : EngineTest
     {
-        private static GameObject Trigger(string name, Vector3 position, params System.Type[] components)
-        {
-            GameObject go = Make(name, null, new[] { typeof(BoxCollider2D) }.Concat(components).ToArray());
-            go.GetComponent<BoxCollider2D>().size = Vector2.one * 20f;
-            go.GetComponent<BoxCollider2D>().isTrigger = true;
-            go.transform.position = position;
-            return go;
-        }
-
         private static void BallAt(Vector3 position, int frames = 1)
         {
             Ball.instance.transform.position = position;
             Frames(frames);
         }
 
-        private static int Played(string effect) =>
-            SFXManager.Instance.GetComponentsInChildren<AudioSource>().Sum(s => s.playedOneShots.Count(c => c.name == effect));
-
         [Fact]
         public void TheBallOnTheBarCollectsAHeartOnce()
         {
             Boot();
-            GameObject heart = Trigger("heart", new Vector3(0f, 500f, 0f), typeof(HeartPickup));
+            GameObject heart = Box("heart", new Vector3(0f, 500f, 0f), Vector2.one * 20f, "Default", typeof(HeartPickup));
             GameObject shadow = Activate(Make("shadow", null));
             Set(Set(Set(heart.GetComponent<HeartPickup>(), "_shadow", shadow), "_cost", 4), "_description", "A heart");
             Activate(heart);
@@ -54,7 +42,7 @@ namespace Game.Tests
         public void TokensTakeTheirColourFromTheIndexAndTellTheUi()
         {
             Boot();
-            McGuffinPickup token = Activate(Trigger("token", new Vector3(0f, 500f, 0f), typeof(tk2dSprite), typeof(McGuffinPickup))).GetComponent<McGuffinPickup>();
+            McGuffinPickup token = Activate(Box("token", new Vector3(0f, 500f, 0f), Vector2.one * 20f, "Default", typeof(tk2dSprite), typeof(McGuffinPickup))).GetComponent<McGuffinPickup>();
             string[] colours = { "mcguffin_red", "mcguffin_yellow", "mcguffin_green", "mcguffin_blue", "mcguffin_purple" };
             for (int i = 0; i < 5; i++)
             {
@@ -78,10 +66,10 @@ namespace Game.Tests
         {
             Boot();
             HeartManager.instance.ResetNumHearts(10);
-            Activate(Trigger("lava", new Vector3(0f, 500f, 0f), typeof(BubblingLavaHole)));
-            GameObject cover = Trigger("cover", new Vector3(200f, 500f, 0f));
+            Activate(Box("lava", new Vector3(0f, 500f, 0f), Vector2.one * 20f, "Default", typeof(BubblingLavaHole)));
+            GameObject cover = Box("cover", new Vector3(200f, 500f, 0f), Vector2.one * 20f);
             cover.layer = LayerMask.NameToLayer("ObscureBall");
-            GameObject hidden = Activate(Trigger("hidden lava", new Vector3(200f, 500f, 0f), typeof(BubblingLavaHole)));
+            GameObject hidden = Activate(Box("hidden lava", new Vector3(200f, 500f, 0f), Vector2.one * 20f, "Default", typeof(BubblingLavaHole)));
             Activate(cover);
             BallAt(new Vector3(0f, 500f, 0f));
             Assert.Equal(9, HeartManager.instance.NumHearts);
@@ -96,7 +84,7 @@ namespace Game.Tests
         public void TheWebCatchesTheBallHoldsItAndRearmsAfterItLeaves()
         {
             Boot();
-            GameObject web = Activate(Trigger("web", new Vector3(30f, 600f, 0f), typeof(Web)));
+            GameObject web = Activate(Box("web", new Vector3(30f, 600f, 0f), Vector2.one * 20f, "Default", typeof(Web)));
             Ball.instance.transform.SetPosZ(-2f);
             BallAt(new Vector3(25f, 605f, -2f));
             Assert.Equal(new Vector3(30f, 600f, -2f), Ball.instance.transform.position);
@@ -120,7 +108,7 @@ namespace Game.Tests
         {
             Boot();
             GameObject up = Activate(Make("up", null)), down = Activate(Make("down", null)), hole = Activate(Make("hole", null));
-            GameObject button = Trigger("button", new Vector3(0f, 500f, 0f), typeof(DisableHolesButton));
+            GameObject button = Box("button", new Vector3(0f, 500f, 0f), Vector2.one * 20f, "Default", typeof(DisableHolesButton));
             Set(Set(Set(button.GetComponent<DisableHolesButton>(), "buttonUp", up), "buttonDown", down), "hideyHoles", new[] { hole, null });
             Activate(button);
             BallAt(button.transform.position, 2);
@@ -165,7 +153,7 @@ namespace Game.Tests
         {
             Boot();
             GameObject bubble = Activate(Make("bubble", null));
-            GameObject chat = Trigger("chat", new Vector3(0f, 500f, 0f), typeof(HelloChat));
+            GameObject chat = Box("chat", new Vector3(0f, 500f, 0f), Vector2.one * 20f, "Default", typeof(HelloChat));
             Set(Set(Set(chat.GetComponent<HelloChat>(), "_speechBubble", bubble), "_attemptsBeforeHelp", 2), "_readTime", 1f);
             Activate(chat);
             Frames(1);

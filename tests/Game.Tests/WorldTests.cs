@@ -8,15 +8,6 @@ namespace Game.Tests
 {
     public class WorldTests : EngineTest
     {
-        private static GameObject Box(string name, Vector3 position, Vector2 size, string layer)
-        {
-            GameObject go = Make(name, null, typeof(BoxCollider2D));
-            go.layer = LayerMask.NameToLayer(layer);
-            go.transform.position = position;
-            go.GetComponent<BoxCollider2D>().size = size;
-            return Activate(go);
-        }
-
         private static SideWallSpriteZone Zone(SideWallSpriteSize size, Vector3 bottomLeft, Vector3 topRight)
         {
             GameObject zone = Make("zone", null, typeof(SideWallSpriteZone));
@@ -32,7 +23,7 @@ namespace Game.Tests
         public void WallZonesPlaceSpritesOnTheWallClearOfItsEdgeAndOfEachOther()
         {
             Boot();
-            Box("wall", new Vector3(0f, 20000f, 0f), new Vector2(1000f, 1000f), "Wall");
+            Activate(Box("wall", new Vector3(0f, 20000f, 0f), new Vector2(1000f, 1000f), "Wall"));
             SideWallSpriteZone zone = Zone(SideWallSpriteSize.Medium, new Vector3(-600f, 19400f, 0f), new Vector3(600f, 20600f, 0f));
             Assert.Equal(1200f * 1200f, zone.Area());
             var rng = new TSRandom(7);
@@ -63,7 +54,7 @@ namespace Game.Tests
         public void VolcanoWallsBubbleOrSteamAndOnlyInTheirRange()
         {
             Boot();
-            Box("wall", new Vector3(-1000f, 20000f, 0f), new Vector2(600f, 600f), "Wall");
+            Activate(Box("wall", new Vector3(-1000f, 20000f, 0f), new Vector2(600f, 600f), "Wall"));
             var rng = new TSRandom(3);
             SideWallSprite small = Zone(SideWallSpriteSize.Small, new Vector3(-1050f, 19950f, 0f), new Vector3(-950f, 20050f, 0f)).SpawnSprite(new List<SideWallSprite>(), Biome.Volcano, rng);
             SideWallSprite large = Zone(SideWallSpriteSize.Large, new Vector3(-1050f, 19950f, 0f), new Vector3(-950f, 20050f, 0f)).SpawnSprite(new List<SideWallSprite>(), Biome.Volcano, rng);
@@ -99,13 +90,13 @@ namespace Game.Tests
             GameObject hole = Activate(Make("hole", null, typeof(Hole)));
             hole.transform.position = new Vector3(0f, 31000f, 0f);
             hole.GetComponent<Hole>().radius = 200f;
-            Box("hole area", new Vector3(0f, 31000f, 0f), new Vector2(400f, 400f), "EntireHole").transform.SetParent(hole.transform);
+            Activate(Box("hole area", new Vector3(0f, 31000f, 0f), new Vector2(400f, 400f), "EntireHole")).transform.SetParent(hole.transform);
             item.transform.position = new Vector3(0f, 31000f, 0f);
             drop.DropObject(50f, 5f);
             Seconds(1.1f);
             Assert.Equal(202.5f, Vector2.Distance(item.transform.position, new Vector2(0f, 31000f)), 1);
 
-            Box("walls", new Vector3(0f, 31000f, 0f), new Vector2(1000f, 1000f), "Wall");
+            Activate(Box("walls", new Vector3(0f, 31000f, 0f), new Vector2(1000f, 1000f), "Wall"));
             item.transform.position = new Vector3(0f, 31000f, 0f);
             drop.DropObject(50f, 5f);
             Seconds(1.1f);
@@ -194,7 +185,7 @@ namespace Game.Tests
             foreach (string animationEvent in new[] { "GenericFunction", "Blink1", "Blink2", "Blink3", "FadeOut" })
                 animated.SendMessage(animationEvent);
             Assert.Equal(1, called);
-            Assert.Equal(new[] { 1, 1, 1 }, new[] { "TSBlink1", "TSBlink2", "TSBlink3" }.Select(e => SFXManager.Instance.GetComponentsInChildren<AudioSource>().Sum(s => s.playedOneShots.Count(c => c.name == e))));
+            Assert.Equal(new[] { 1, 1, 1 }, new[] { "TSBlink1", "TSBlink2", "TSBlink3" }.Select(Played));
             Seconds(1.1f);
             Assert.True(FadeImage.instance.IsFadeTweeningOrBlack());
             Assert.Equal(1f, FadeImage.instance.GetComponent<UnityEngine.UI.Image>().color.a);
