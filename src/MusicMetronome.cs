@@ -12,9 +12,6 @@ public class MusicMetronome : MonoBehaviour
     public event Action OnStartMetronome = delegate { };
     public event Action OnStopMetronome = delegate { };
 
-    private bool _running;
-    public bool IsRunning { get { return _running; } }
-
     private void Awake()
     {
         _instance = this;
@@ -22,13 +19,11 @@ public class MusicMetronome : MonoBehaviour
 
     public void StartMetronome()
     {
-        _running = true;
         OnStartMetronome();
     }
 
     public void StopMetronome()
     {
-        _running = false;
         OnStopMetronome();
     }
 }

@@ -14,7 +14,6 @@ namespace DG.Tweening
     {
         Unset,
         Linear,
-        InQuad,
         OutQuad,
         InCubic,
         OutCubic,
@@ -26,10 +25,7 @@ namespace DG.Tweening
     {
         internal Ease ease = Ease.OutQuad;
         internal TweenCallback onComplete;
-        public bool IsActive() => !killed;
         internal bool killed;
-
-        public void Kill() => killed = true;
     }
 
     /// <summary>A tween from the value at its first frame to its end over its duration.</summary>
@@ -100,8 +96,6 @@ namespace DG.Tweening
             {
                 case Ease.Linear:
                     return t;
-                case Ease.InQuad:
-                    return t * t;
                 case Ease.InCubic:
                     return t * t * t;
                 case Ease.OutCubic:

@@ -41,8 +41,6 @@ namespace InControl
     {
         public InputControl Action1 { get; } = new InputControl();
         public InputControl Action2 { get; } = new InputControl();
-        public InputControl Action3 { get; } = new InputControl();
-        public InputControl Action4 { get; } = new InputControl();
         public OneAxisInputControl LeftStickX { get; } = new OneAxisInputControl();
         public OneAxisInputControl LeftStickY { get; } = new OneAxisInputControl();
         public TwoAxisInputControl Direction { get; } = new TwoAxisInputControl();
@@ -51,8 +49,6 @@ namespace InControl
         {
             Action1.Latch();
             Action2.Latch();
-            Action3.Latch();
-            Action4.Latch();
             LeftStickX.Latch();
             LeftStickY.Latch();
             Direction.Latch();

@@ -231,9 +231,7 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float step)
@@ -267,11 +265,9 @@ namespace UnityEngine
         public static bool developerConsoleVisible { get; set; }
 
         public static void Log(object message) => Application.Report(message, LogType.Log);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Application.Report(message, LogType.Warning);
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Application.Report(message, LogType.Error);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) => Application.Report(exception, LogType.Exception);
     }
 
@@ -284,8 +280,6 @@ namespace UnityEngine
 
         public static event LogCallback logMessageReceived;
 
-        public static bool isPlaying => true;
-        public static bool isEditor => false;
         public static bool isQuitting { get; private set; }
 
         public static string persistentDataPath

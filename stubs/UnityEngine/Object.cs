@@ -152,7 +152,6 @@ namespace UnityEngine
         private bool _activeSelf = true;
 
         public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
         public Transform transform { get; }
         public GameObject gameObject => this;
         public bool activeSelf => _activeSelf;
@@ -186,7 +185,7 @@ namespace UnityEngine
 
         internal GameObject CloneHierarchy(Dictionary<Object, Object> map, Transform parent)
         {
-            var clone = new GameObject(name, transform is RectTransform) { layer = layer, tag = tag, _activeSelf = false };
+            var clone = new GameObject(name, transform is RectTransform) { layer = layer, _activeSelf = false };
             map[this] = clone;
             map[transform] = clone.transform;
             clone.transform.CopyLocal(transform);
@@ -307,7 +306,6 @@ namespace UnityEngine
 
         public GameObject gameObject => _gameObject;
         public Transform transform => _gameObject?.transform;
-        public string tag => _gameObject.tag;
 
         public override string name
         {
@@ -358,8 +356,6 @@ namespace UnityEngine
                     Live(value);
             }
         }
-
-        public bool isActiveAndEnabled => _enabled && gameObject.activeInHierarchy;
 
         internal void Wake()
         {
@@ -415,8 +411,6 @@ namespace UnityEngine
                 return Messages[(type, name)] = found;
             }
         }
-
-        internal bool HasMessage(string name) => FindMessage(GetType(), name) != null;
 
         /// <summary>Calls an engine message by name; an exception is logged, as the engine does, and does not stop the frame.</summary>
         internal object Send(string name, object argument = null)
@@ -478,7 +472,6 @@ namespace UnityEngine
             repeating.Add((methodName, Time.time + time, repeatRate));
         }
 
-        public void CancelInvoke() => repeating.Clear();
     }
 
     public class Transform : Component, IEnumerable
@@ -501,7 +494,6 @@ namespace UnityEngine
         }
 
         public Transform root => _parent is null ? this : _parent.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
@@ -571,8 +563,6 @@ namespace UnityEngine
             else
                 _localRotation = _localRotation * turn;
         }
-
-        public void Translate(Vector3 translation) => position += translation;
 
         public void SetParent(Transform parent) => SetParent(parent, true);
 

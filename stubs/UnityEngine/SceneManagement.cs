@@ -15,7 +15,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool IsValid() => buildIndex >= 0;
     }
 
     public static class SceneManager
@@ -28,7 +27,6 @@ namespace UnityEngine.SceneManagement
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCountInBuildSettings => BuildScenes.Count;
         public static Scene GetActiveScene() => _active;
 
         public static void LoadScene(int sceneBuildIndex) =>

@@ -16,14 +16,9 @@ namespace UnityEngine
 
         public static void EnableKeyword(string keyword) => Keywords.Add(keyword);
         public static void DisableKeyword(string keyword) => Keywords.Remove(keyword);
-        public static bool IsKeywordEnabled(string keyword) => Keywords.Contains(keyword);
     }
 
     public class Texture : Object
-    {
-    }
-
-    public class Texture2D : Texture
     {
     }
 
@@ -80,12 +75,6 @@ namespace UnityEngine
     {
     }
 
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-    }
-
     public class ParticleSystemRenderer : Renderer
     {
     }
@@ -121,7 +110,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float orthographicSize { get; set; } = 5f;
         public int pixelWidth { get; set; } = 1920;
         public int pixelHeight { get; set; } = 1080;
 
@@ -135,7 +123,6 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length { get; set; } = 1f;
     }
 
     public class AudioSource : Behaviour
@@ -157,7 +144,6 @@ namespace UnityEngine
     public class AudioListener : Behaviour
     {
         public static bool pause { get; set; }
-        public static float volume { get; set; } = 1f;
     }
 
     public sealed class Gizmos
@@ -184,7 +170,6 @@ namespace UnityEngine
 
     public struct UICharInfo
     {
-        public Vector2 cursorPos;
         public float charWidth;
     }
 
@@ -232,7 +217,6 @@ namespace UnityEngine
 
         public UILineInfo[] GetLinesArray() => _lines;
         public UICharInfo[] GetCharactersArray() => _characters;
-        public int lineCount => _lines.Length;
     }
 
     [AttributeUsage(AttributeTargets.Field)]
