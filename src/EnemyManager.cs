@@ -36,10 +36,15 @@ public class EnemyManager : MonoBehaviour
         float nearestDistance = float.MaxValue;
         foreach (GameObject target in _enemyTargets)
         {
-            if (target != null && target.activeInHierarchy && Vector3.Distance(position, target.transform.position) < nearestDistance)
+            if (target == null || !target.activeInHierarchy)
+            {
+                continue;
+            }
+            float distance = Vector3.Distance(position, target.transform.position);
+            if (distance < nearestDistance)
             {
                 nearest = target;
-                nearestDistance = Vector3.Distance(position, target.transform.position);
+                nearestDistance = distance;
             }
         }
         return nearest;

@@ -16,6 +16,8 @@ public class MusicManager : MonoBehaviour
     [SerializeField]
     private AudioSource _roomMusic;
 
+    private Coroutine _layerFade;
+
     private Biome _currentBiome = Biome.None;
     public Biome CurrentBiome { get { return _currentBiome; } }
 
@@ -35,7 +37,10 @@ public class MusicManager : MonoBehaviour
             return;
         }
         _currentBiome = biome;
-        StopAllCoroutines();
+        if (_layerFade != null)
+        {
+            StopCoroutine(_layerFade);
+        }
         if (biome == Biome.None)
         {
             _biomeLayer.Stop();
@@ -49,7 +54,7 @@ public class MusicManager : MonoBehaviour
         _biomeLayer.Play();
         if (fadeIn)
         {
-            StartCoroutine(Fade(_biomeLayer, 1f, FADE_TIME));
+            _layerFade = StartCoroutine(Fade(_biomeLayer, 1f, FADE_TIME));
         }
     }
 
@@ -60,7 +65,7 @@ public class MusicManager : MonoBehaviour
 
     public void FadeCurrentLayer()
     {
-        StartCoroutine(Fade(_biomeLayer, 0f, FADE_TIME));
+        _layerFade = StartCoroutine(Fade(_biomeLayer, 0f, FADE_TIME));
     }
 
     /// <summary>

@@ -197,8 +197,6 @@ namespace UnityEngine
             {
                 case WaitForSeconds _:
                     return Time.time >= _resumeAt;
-                case CustomYieldInstruction custom:
-                    return !custom.keepWaiting;
                 case Coroutine other:
                     return other.finished || other._owner == null;
                 default:
