@@ -276,11 +276,11 @@ namespace Host
         /// </summary>
         public static GameObject Make(string name, Transform parent, params Type[] components)
         {
-            var go = new GameObject(name);
+            var go = new GameObject(name, components.Where(typeof(Transform).IsAssignableFrom).ToArray());
             go.SetActive(false);
             if (parent != null)
                 go.transform.SetParent(parent);
-            foreach (Type type in components)
+            foreach (Type type in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
                 go.AddComponent(type);
             return go;
         }

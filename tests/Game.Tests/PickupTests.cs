@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Host.Scenes;
 
@@ -140,7 +141,17 @@ namespace Game.Tests
 
             fall.HitPointShake(FallInHoleCinematicTransform.TAKE_DAMAGE_PARAM);
             Assert.Equal(2, HeartManager.instance.NumHearts);
-            Assert.Single(ResolutionAdjuster.Instance.GetComponentsInChildren<PoisoHeartbreakOverlayFX>(), o => o.name == "HoleHeartBreakFX(Clone)");
+            PoisoHeartbreakOverlayFX overlay = Assert.Single(ResolutionAdjuster.Instance.GetComponentsInChildren<PoisoHeartbreakOverlayFX>(), o => o.name == "HoleHeartBreakFX(Clone)");
+            Image image = overlay.GetComponent<Image>();
+            Seconds(0.25f);
+            Assert.NotEqual(Vector3.one, overlay.transform.localScale);
+            Seconds(0.8f);
+            Assert.Equal(Vector3.one, overlay.transform.localScale);
+            Assert.InRange(image.color.a, 0.1f, 0.9f);
+            Seconds(0.4f);
+            Assert.True(overlay != null);
+            Seconds(0.15f);
+            Assert.True(overlay == null);
             Set(new PoisonBlob(), "_playerIsPoisoned", true);
             fall.HitPointShake(FallInHoleCinematicTransform.TAKE_DAMAGE_PARAM);
             Set(new PoisonBlob(), "_playerIsPoisoned", false);
