@@ -78,12 +78,50 @@ public abstract class WormBase : Creature
 
     protected abstract Vector3 CalculateTravelVector();
 
+    /// <summary>
+    /// One kinematic trigger box for each _width of the maximum length, each hurting the ball and
+    /// taking hits for this worm as bodyIsVulnerable says.
+    /// </summary>
     protected virtual void GenerateMaxNecessaryCollision(bool bodyIsVulnerable)
     {
+        int numColliders = Mathf.CeilToInt(_maxLength / _width);
+        for (int i = 0; i < numColliders; i++)
+        {
+            GameObject body = new GameObject("WormBodyCollision");
+            body.AddComponent<Rigidbody2D>().isKinematic = true;
+            body.AddComponent<BoxCollider2D>().isTrigger = true;
+            body.transform.SetParent(transform);
+            CreatureCollider creature = body.AddComponent<CreatureCollider>();
+            creature._creature = this;
+            creature._damagesPlayer = true;
+            creature._isCreatureVulnerability = bodyIsVulnerable;
+            colliders.Add(body.AddComponent<WormCollider>());
+        }
     }
 
+    /// <summary>
+    /// Splits the body into even shares, about _width long each, one box on each share, and
+    /// switches off the boxes the current length doesn't need.
+    /// </summary>
     protected virtual void UpdateCollision()
     {
+        float length = BodyLength();
+        int needed = Mathf.Min(colliders.Count, Mathf.CeilToInt(length / _width));
+        for (int i = 0; i < colliders.Count; i++)
+        {
+            BoxCollider2D box = (BoxCollider2D)colliders[i].ColliderObj;
+            box.enabled = i < needed;
+            if (!box.enabled)
+            {
+                continue;
+            }
+            Vector3 position;
+            float rotation;
+            GetPercentageBodyInfo((i + 0.5f) / needed, out position, out rotation);
+            box.transform.position = position;
+            box.transform.rotation = Quaternion.Euler(0f, 0f, rotation);
+            box.size = new Vector2(length / needed, _width);
+        }
     }
 
     /// <summary>

@@ -9,10 +9,10 @@ namespace Game.Tests
 {
     public class EnemyTests : EngineTest
     {
-        private static T Worm<T>(Vector3 head, float maxLength = 250f) where T : WormBase
+        private static T Worm<T>(Vector3 head, float maxLength = 250f, bool bodyIsVulnerable = false) where T : WormBase
         {
             GameObject worm = Make(typeof(T).Name, null, typeof(T));
-            Set(Set(worm.GetComponent<T>(), "_dummyTransform", Activate(Make("Head", worm.transform)).transform), "_maxLength", maxLength);
+            Set(Set(Set(worm.GetComponent<T>(), "_dummyTransform", Activate(Make("Head", worm.transform)).transform), "_maxLength", maxLength), "_bodyIsVulnerable", bodyIsVulnerable);
             worm.transform.GetChild(0).position = head;
             return Activate(worm).GetComponent<T>();
         }
@@ -37,7 +37,8 @@ namespace Game.Tests
         public void TheInchWormInchesAndTurnsTowardsTheBallItCanSee()
         {
             Boot();
-            InchWorm worm = Worm<InchWorm>(new Vector3(0f, 5000f, 0f));
+            InchWorm worm = Set(Worm<InchWorm>(new Vector3(0f, 5000f, 0f), 250f, true), "_width", 24f);
+            Set(worm, "_health", 4);
             Ball.instance.transform.position = new Vector3(1000f, 5000f, 0f);
             UntilPhase(0.1f);
             Vector3 before = Head(worm);
@@ -54,6 +55,18 @@ namespace Game.Tests
             Frames(60);
             Assert.Equal(before, Head(worm));
             Assert.InRange(Length(worm), 135f, 150f);
+
+            // The body's boxes hurt the ball lying across it and take a bullet's hit for the worm.
+            worm.GetPercentageBodyInfo(2.5f / ((List<WormCollider>)Get(worm, "colliders")).Count(c => c.ColliderObj.enabled), out Vector3 body, out _);
+            Ball.instance.transform.position = body;
+            Frames(1);
+            Assert.Equal(2, HeartManager.instance.NumHearts);
+            Ball.instance.transform.position = new Vector3(1000f, 5000f, 0f);
+            GameObject bullet = Box("bullet", body + Vector3.up * 60f, Vector2.one * 4f, "Default", typeof(CannonBullet));
+            Set(bullet.GetComponent<CannonBullet>(), "_data", new ProjectileData { _travelDir = Vector3.down, _speed = 600f, _lifespan = 5f, _hitsCreatures = true });
+            Activate(bullet);
+            Seconds(0.2f);
+            Assert.Equal(3, worm.Health);
 
             Activate(Box("wall", new Vector3(300f, 5000f, 0f), new Vector2(20f, 2000f), "Wall"));
             UntilPhase(0.1f);
