@@ -222,7 +222,6 @@ namespace Host
         private static void BuildCampGuide(Transform baseCamp)
         {
             GameObject guide = Make("Sherpa", baseCamp, typeof(Sherpa));
-            guide.transform.position = new Vector3(200f, 300f, 0f);
             Sherpa sherpa = guide.GetComponent<Sherpa>();
             Set(sherpa, "_bodySprite", Child(guide, "Body", typeof(tk2dSprite)).GetComponent<tk2dSprite>());
             Set(sherpa, "_sleepingParticles", Child(guide, "SleepingParticles", typeof(ParticleSystem)).GetComponent<ParticleSystem>());
@@ -234,6 +233,7 @@ namespace Host
             Set(sherpa, "_sherpaBackpack", backpack.GetComponent<tk2dSprite>());
             Set(sherpa, "_heartSuitSpawnTransform", backpack.transform);
             Set(sherpa, "_heartSuitPauseTransform", Child(guide, "HeartSuitPause").transform);
+            guide.transform.position = new Vector3(200f, 300f, 0f);
             Activate(guide);
         }
 

@@ -30,7 +30,7 @@ public class UpgradeManager : MonoBehaviour
         List<UpgradeType> plantable = new List<UpgradeType>();
         foreach (UpgradeType type in Enum.GetValues(typeof(UpgradeType)))
         {
-            if (Enum.IsDefined(typeof(GameUpgradeTypeFlags), type.ToString()) && !_activeUpgrades.Exists(u => u.Type == type))
+            if (type != UpgradeType.None && Enum.IsDefined(typeof(GameUpgradeTypeFlags), type.ToString()) && !_activeUpgrades.Exists(u => u.Type == type))
             {
                 plantable.Add(type);
             }

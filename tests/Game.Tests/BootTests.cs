@@ -32,7 +32,8 @@ namespace Game.Tests
         [Fact]
         public void AnUnreadableSaveIsReplacedByAFreshOneAtOnce()
         {
-            Directory.CreateDirectory(DataFolder);
+            Boot();
+            EngineLoop.Reset();
             File.WriteAllText(SaveFile, "{\"_version\": 3}");
             PersistentGameManager manager = Boot();
 

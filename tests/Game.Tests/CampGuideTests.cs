@@ -22,6 +22,7 @@ namespace Game.Tests
             Assert.True(Guide.Sleeping);
             Assert.Equal(("npc_sherpa_sleeping", "environment_camp_backpackWithMineralSuit"), (Sprite("_bodySprite"), Sprite("_sherpaBackpack")));
             Assert.True(Prompt("Sherpa_Startled").gameObject.activeSelf);
+            Assert.Equal(Guide.transform.position, Prompt("Sherpa_Startled").transform.position);
             Assert.DoesNotContain(Object.FindObjectsOfType<InteractiveDialoguePrompt>(), p => p.name.StartsWith("InteractiveDialogue_Basecamp"));
             ParticleSystem particles = (ParticleSystem)Get(Guide, "_sleepingParticles");
             particles.Stop();
@@ -58,6 +59,7 @@ namespace Game.Tests
             UpgradePickup gift = Object.FindObjectOfType<UpgradePickup>();
             Assert.Equal((UpgradeType.HeartFragment, -1), (gift.AssociatedUpgrade.Type, gift.AssociatedUpgrade.Uses));
             Assert.True(gift._playShortFanfare);
+            Assert.Equal(Guide.transform.position, gift.transform.position);
             Assert.False(gift.GetComponent<Collider2D>().enabled);
             Assert.Equal("environment_camp_backpack", Sprite("_sherpaBackpack"));
 
@@ -79,8 +81,10 @@ namespace Game.Tests
         [Fact]
         public void OnceTheCampIsClearedTheGuideIsAwakeWithSmallTalk()
         {
-            Directory.CreateDirectory(DataFolder);
-            File.WriteAllBytes(SaveFile, TSSaveDataVersioned.Serialize(new SaveDataV7 { _hasClearedBasecamp = true }));
+            PersistentGameManager manager = Boot();
+            manager.SetHasClearedBasecamp(true);
+            manager.Save();
+            EngineLoop.Reset();
             Boot();
             Assert.False(Guide.Sleeping);
             Assert.Equal(("npc_sherpa", "environment_camp_backpack"), (Sprite("_bodySprite"), Sprite("_sherpaBackpack")));

@@ -70,7 +70,7 @@ namespace Game.Tests
         protected static int Played(string effect) =>
             SFXManager.Instance.GetComponentsInChildren<AudioSource>().Sum(s => s.playedOneShots.Count(c => c.name == effect));
 
-        protected string SaveFile => Path.Combine(DataFolder, "playersavedata.tumbleseed");
+        protected string SaveFile => Path.Combine(DataFolder, Platform.SaveFileName + Platform.SaveFileExtension);
 
         /// <summary>Starts the game as the host does and runs it until the world plays.</summary>
         protected static PersistentGameManager Boot()

@@ -46,6 +46,11 @@ namespace Game.Tests
             DebugHelper.Instance.SetUpBossTestItemState();
             Assert.Equal(3, UpgradeManager.Instance.ActiveUpgrades.Count);
             Assert.InRange(MineralScoreManager.Instance.MineralScore, 20, 98);
+
+            // Granted until every plantable type is active, the sets never hold None.
+            for (int i = 0; i < 10; i++)
+                UpgradeManager.Instance.GrantRandomUpgradeSetForTestingBoss();
+            Assert.DoesNotContain(UpgradeManager.Instance.ActiveUpgrades, u => u.Type == UpgradeType.None);
         }
 
         [Fact]

@@ -162,11 +162,13 @@ namespace Game.Tests
             Set(Set(figure.GetComponent<Mans>(), "_body", figure.GetComponent<tk2dSprite>()), "_flyingLooks", new List<string> { "man_a", "man_b" });
             Set(Set(figure.GetComponent<FlyingMans>(), "_lerpSpeed", 2f), "_speed", 300f);
             figure.transform.position = new Vector3(5000f, 0f, 0f);
+            Transform camera = Com.LuisPedroFonseca.ProCamera2D.ProCamera2D.Instance.transform;
+            camera.position = new Vector3(0f, 1000f, camera.position.z);
             Activate(figure);
             Assert.Contains(figure.GetComponent<tk2dSprite>().CurrentSpriteName, new[] { "man_a", "man_b" });
-            Vector2 target = (Vector2)Get(figure.GetComponent<FlyingMans>(), "_targetVector");
-            Assert.InRange(Vector2.Distance(target, Com.LuisPedroFonseca.ProCamera2D.ProCamera2D.Instance.transform.position), 0f, 600f);
             Frames(1);
+            Vector2 target = (Vector2)Get(figure.GetComponent<FlyingMans>(), "_targetVector");
+            Assert.InRange(Vector2.Distance(target, camera.position), 0f, 600f);
             float firstStep = 5000f - figure.transform.position.x;
             Seconds(1f);
             Assert.True(figure.transform.position.x < 5000f - 100f);
