@@ -106,6 +106,8 @@ public class ActiveObject : RoomObject {
 
     public virtual void StopBehavior() {
         if (DebugHelper.Instance.ForceEnableAllActiveObjects) {
+            // Disabling a live component runs OnDisable, which already stops the behavior.
+            bool stoppedByDisable = enabled && gameObject.activeInHierarchy;
             enabled = false;
 
             Animator animator = GetComponentInChildren<Animator>();
@@ -113,8 +115,10 @@ public class ActiveObject : RoomObject {
                 animator.enabled = false;
             }
 
-            _startedBehavior = false;
-            OnStopBehavior();
+            if (!stoppedByDisable) {
+                _startedBehavior = false;
+                OnStopBehavior();
+            }
         }
         else {
             ActivationObject.SetActive(false);

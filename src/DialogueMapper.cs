@@ -154,8 +154,6 @@ public class DialogueMapper : IMapDialogue
             string dialogueText = _phrases[_phraseIndex]._phrase;
             List<string> emojiStrings = EmojiMapper.EmojiStringsForPhrase(dialogueText);
             int emojiCount = emojiStrings.Count;
-            // Width grows by 64 per emoji string, so three give 56 + 192 = 248.
-            _bubbleSprite.rectTransform.sizeDelta = new Vector2(BASE_EMOJI_WIDTH + (64f * emojiCount), 180f);
 
             for (int i = 0; i < emojiStrings.Count; i++)
             {
@@ -183,6 +181,8 @@ public class DialogueMapper : IMapDialogue
                 _emojiList.Add(emojiImage);
             }
 
+            // Width grows by 64 per non-empty emoji string, so three give 56 + 192 = 248.
+            _bubbleSprite.rectTransform.sizeDelta = new Vector2(BASE_EMOJI_WIDTH + (64f * emojiCount), 180f);
 
         }
 

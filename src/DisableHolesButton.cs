@@ -53,6 +53,8 @@ public class DisableHolesButton : MonoBehaviour {
         if (other.name == Ball.instance.gameObject.name)
         {
             {
+                // A flash routine left from an earlier exit would show the holes under the ball.
+                StopAllCoroutines();
                 buttonUp.SetActive(false);
                 buttonDown.SetActive(true);
                 holesHidden = true;

@@ -174,7 +174,10 @@ public class KillEnemiesZoneExit : MonoBehaviour
 			_previousControllerForConversation = BFInputManager.ControllerProfile;
 			_enemiesRemainingPrompt.SetParams(EnemyConversationParamsWithInput);
 			_enemiesFailedPrompt.SetParams(_enemyConversationParams);
-			_killEnemiesZoneEntrance.UpdateEnemyKilledSpritesToMatch(_enemyConversationParams);
+			if(_killEnemiesZoneEntrance != null)
+			{
+				_killEnemiesZoneEntrance.UpdateEnemyKilledSpritesToMatch(_enemyConversationParams);
+			}
 			KillEnemiesChecklist.Instance.UpdateEnemySprites(_enemyConversationParams);
 		}
 
@@ -278,6 +281,7 @@ public class KillEnemiesZoneExit : MonoBehaviour
 
 		_enemiesFailedPrompt.gameObject.SetActive(true);
 		_acknowledgedFailure = false;
+		_enemiesFailedPrompt.OnConversationComplete -= AcknowledgedFailure;
 		_enemiesFailedPrompt.OnConversationComplete += AcknowledgedFailure;
 		_enemiesFailedPrompt.StartDialogue();
 		// The player must finish the failure conversation before the fade and respawn continue.
@@ -293,10 +297,14 @@ public class KillEnemiesZoneExit : MonoBehaviour
 		failCinematic.Stop();
 		ResolutionAdjuster.Instance._freezeGameCameraSizeUpdate = false;
 
-		float retryY = _killEnemiesZoneEntrance.transform.position.y - 300f;
-		FullWidthBarController.instance.ResetBar(retryY);
-		Ball.instance.transform.SetPosX(_killEnemiesZoneEntrance._guard.transform.position.x);
-		Ball.instance.transform.SetPosY(_killEnemiesZoneEntrance._guard.transform.position.y-100f);
+		// Without an entrance the ball and bar stay where the failure left them.
+		if(_killEnemiesZoneEntrance != null)
+		{
+			float retryY = _killEnemiesZoneEntrance.transform.position.y - 300f;
+			FullWidthBarController.instance.ResetBar(retryY);
+			Ball.instance.transform.SetPosX(_killEnemiesZoneEntrance._guard.transform.position.x);
+			Ball.instance.transform.SetPosY(_killEnemiesZoneEntrance._guard.transform.position.y-100f);
+		}
 		float defaultCullDistance = WorldSpawner.Instance._environmentCullDistance;
 		// The cull distance is widened only while the zone respawns and is restored right after.
 		WorldSpawner.Instance._environmentCullDistance = 3240f;
@@ -332,7 +340,10 @@ public class KillEnemiesZoneExit : MonoBehaviour
 		}
 		_enemiesRemainingPrompt.SetParams(EnemyConversationParamsWithInput);
 		_enemiesFailedPrompt.SetParams(_enemyConversationParams);
-		_killEnemiesZoneEntrance.UpdateEnemySpritesToMatch(_enemyConversationParams);
+		if(_killEnemiesZoneEntrance != null)
+		{
+			_killEnemiesZoneEntrance.UpdateEnemySpritesToMatch(_enemyConversationParams);
+		}
 		KillEnemiesChecklist.Instance.UpdateEnemySprites(_enemyConversationParams);
 
 		HeartManager.instance.ResetNumHearts(3);	

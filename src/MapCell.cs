@@ -40,7 +40,8 @@ public class MapCell : MonoBehaviour
         Debug.Log("------------------");
         Debug.Log("COLLDING WITH: " + other.name);
 
-        if (other.gameObject != null)
+        // Only another cell has a thirst to compare; a door or any other collider is passed over.
+        if (other.gameObject != null && other.GetComponent<MapCell>() != null)
         {
             MapCell theirCell = other.GetComponent<MapCell>();
             Debug.Log("THEIR THIRST: " + theirCell.killThirst);

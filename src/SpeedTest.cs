@@ -8,6 +8,7 @@ public class SpeedTest : MonoBehaviour {
     private float startTime;
     private float endTime;
     private bool keyPressed;
+    private bool keyDownSinceStep;
     private bool timeTaken;
 
     private float pixelsPerSecond;
@@ -20,6 +21,11 @@ public class SpeedTest : MonoBehaviour {
 	
 	}
 	
+	// A key press lasts one rendered frame, which may have no fixed step, so it is kept for the next step.
+	void Update () {
+		keyDownSinceStep |= Input.anyKeyDown;
+	}
+
 	void FixedUpdate () {
 
         // Keeps spin within ±terminalVelocity. With 720, a spin of 900 becomes 720 and a spin of
@@ -41,8 +47,9 @@ public class SpeedTest : MonoBehaviour {
         endPos = Ball.instance.transform.position;
 
 
-        if (Input.anyKeyDown)
+        if (keyDownSinceStep)
         {
+            keyDownSinceStep = false;
             startTime = Time.time;
             startPos = Ball.instance.transform.position;
             keyPressed = true;

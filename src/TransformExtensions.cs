@@ -94,7 +94,7 @@ public static class TransformExtensions
 
     public static void SetEulerAngleZ(this Transform t, float z)
     {
-        t.localEulerAngles = new Vector3(t.eulerAngles.x, t.eulerAngles.y, z);
+        t.localEulerAngles = new Vector3(t.localEulerAngles.x, t.localEulerAngles.y, z);
     }
 
     #endregion EulerAngles

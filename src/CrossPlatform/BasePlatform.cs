@@ -409,10 +409,8 @@ namespace CrossPlatform
         /// @brief Returns true if the platform has a data transfer for SubmitScore to the leaderboard running already.
         virtual public bool IsSubmitScoreBusy()
         {
-            // A routine counts as busy only while it exists and its last step yielded a non-null
-            // value. A routine that yields null reads as idle even though LeaderboardUpdate still
-            // steps it.
-            return _submitLeaderboardRoutine != null && _submitLeaderboardRoutine.Current != null;
+            // A routine is busy from the moment it is stored until LeaderboardUpdate finishes it.
+            return _submitLeaderboardRoutine != null;
         }
 
         /// @brief Submits the leaderboard score.
@@ -438,7 +436,7 @@ namespace CrossPlatform
         /// @brief Returns true if the platform has a data query for GetLeaderboardScores to the leaderboard running already.
         virtual public bool IsGetScoresBusy()
         {
-            return _getLeaderboardRoutine != null && _getLeaderboardRoutine.Current != null;
+            return _getLeaderboardRoutine != null;
         }
 
         /// @brief Get leaderboard scores for the specified leaderboard and query.

@@ -63,7 +63,7 @@ namespace Game.Tests
             Assert.Contains(Log, l => l.type == LogType.Warning && l.message.EndsWith("no_such_emoji"));
             Image[] emoji = ((RectTransform)Get(bubble, "_emojiRoot")).GetComponentsInChildren<Image>(true);
             Assert.Equal(new[] { "button_xbox", "dummy_target", "dummy_flying", "dummy_target_x" }, emoji.Select(i => i.sprite.name));
-            Assert.Equal(56f + 6 * 64f, ((Image)Get(bubble, "_bubbleSprite")).rectTransform.sizeDelta.x);
+            Assert.Equal(56f + 5 * 64f, ((Image)Get(bubble, "_bubbleSprite")).rectTransform.sizeDelta.x);
             Seconds(0.37f);
             Assert.Equal(2, emoji.Count(i => i.gameObject.activeSelf));
         }

@@ -45,14 +45,16 @@ namespace Game.Tests
         public void OnlyDoorsThatTouchSomethingSurvive()
         {
             var neighbour = new GameObject("neighbour");
-            neighbour.AddComponent<BoxCollider>().size = new Vector3(1f, 1f, 1f);
-            neighbour.transform.position = new Vector3(10f, 5f, 0f);
+            neighbour.AddComponent<BoxCollider>().size = new Vector3(12f, 7f, 1f);
+            neighbour.transform.position = new Vector3(5f, 2.5f, 0f);
             MapCell cell = Cell("cell", 0f, ("open door", 10f), ("blind door", -10f));
             Frames(2);
 
             Assert.Single(cell.GetComponentsInChildren<MapDoor>());
             Assert.True(cell.mapDoors[0].connected);
             Assert.True(cell.mapDoors[1] == null);
+            // The neighbour also covers the cell, which has no thirst to compare with it.
+            Assert.DoesNotContain(Log, l => l.type == LogType.Exception);
         }
     }
 }

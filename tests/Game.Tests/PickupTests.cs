@@ -124,6 +124,14 @@ namespace Game.Tests
             // Each of the 28 waits ends on the frame after its time, so the flashes run a little past 3.25 s.
             Seconds(0.8f);
             Assert.True(hole.activeSelf);
+
+            // Back on the button before the flashes end: the holes stay hidden while the ball rests there.
+            BallAt(button.transform.position, 2);
+            BallAt(Vector3.zero, 2);
+            Seconds(1f);
+            BallAt(button.transform.position, 2);
+            Seconds(3f);
+            Assert.False(hole.activeSelf || up.activeSelf);
         }
 
         [Fact]

@@ -25,11 +25,11 @@ namespace Game.Tests
 
             var failures = new List<string>();
             Assert.True(Platform.SubmitLeaderboardScore(new PlatformLeaderboard(), 10, null, entry => failures.Add("entry"), result => failures.Add("first")));
-            Assert.True(Platform.SubmitLeaderboardScore(new PlatformLeaderboard(), 20, null, entry => failures.Add("entry"), result => failures.Add("submit " + result)));
+            Assert.False(Platform.SubmitLeaderboardScore(new PlatformLeaderboard(), 20, null, entry => failures.Add("entry"), result => failures.Add("submit " + result)));
             Assert.True(Platform.GetLeaderboardScores(new PlatformLeaderboard(), new PlatformLeaderboardQuery(), (entries, count) => failures.Add("entries"), result => failures.Add("scores " + result)));
             Assert.Empty(failures);
             Frames(1);
-            Assert.Equal(new[] { "submit GenericFailure", "scores GenericFailure" }, failures);
+            Assert.Equal(new[] { "first", "scores GenericFailure" }, failures);
             Assert.False(Platform.IsSubmitScoreBusy() || Platform.IsGetScoresBusy());
 
             IEnumerator push = Platform.PushCommonStorage(new byte[] { 1 }, () => failures.Add("pushed"), result => failures.Add("push " + result));

@@ -12,16 +12,19 @@ namespace Game.Tests
         private KillEnemiesFenceGate _gate;
 
         /// <summary>Boots and builds a training zone of two standing dummies and a flying one, with two nodes.</summary>
-        private void BuildZone()
+        private void BuildZone(bool withEntrance = true)
         {
             Boot();
-            GameObject entrance = Make("Entrance", null, typeof(BoxCollider2D), typeof(KillEnemiesZoneEntrance));
-            entrance.GetComponent<BoxCollider2D>().isTrigger = true;
-            entrance.transform.position = new Vector3(0f, 600f, 0f);
-            _entrance = entrance.GetComponent<KillEnemiesZoneEntrance>();
-            _entrance._guard = Activate(Make("EntranceGuard", entrance.transform));
-            Set(_entrance, "_enemySprites", Enumerable.Range(0, 5).Select(i => Activate(Make("Enemy" + i, entrance.transform, typeof(tk2dSprite))).GetComponent<tk2dSprite>()).ToArray());
-            Activate(entrance);
+            if (withEntrance)
+            {
+                GameObject entrance = Make("Entrance", null, typeof(BoxCollider2D), typeof(KillEnemiesZoneEntrance));
+                entrance.GetComponent<BoxCollider2D>().isTrigger = true;
+                entrance.transform.position = new Vector3(0f, 600f, 0f);
+                _entrance = entrance.GetComponent<KillEnemiesZoneEntrance>();
+                _entrance._guard = Activate(Make("EntranceGuard", entrance.transform));
+                Set(_entrance, "_enemySprites", Enumerable.Range(0, 5).Select(i => Activate(Make("Enemy" + i, entrance.transform, typeof(tk2dSprite))).GetComponent<tk2dSprite>()).ToArray());
+                Activate(entrance);
+            }
 
             GameObject prefabs = Make("DummyPrefabs", null);
             GameObject standing = Activate(Make("TargetDummy", prefabs.transform, typeof(Creature)));
@@ -123,6 +126,27 @@ namespace Game.Tests
             Seconds(2f);
             Assert.True(Ball.instance.gameObject.activeSelf);
             Assert.False(failed.gameObject.activeSelf || LoadoutUI.Instance.IsDisabled);
+        }
+
+        [Fact]
+        public void WithoutAnEntranceTheZoneStillCountsKillsAndRespawns()
+        {
+            BuildZone(withEntrance: false);
+            Object.Destroy(_zone.TargetDummiesInZone[0].gameObject);
+            Frames(2);
+            Assert.Equal("dummy_target_x", Sprites("_enemySprites", KillEnemiesChecklist.Instance)[0]);
+
+            foreach (PlantSwitch node in _zone.Nodes)
+                node.Plant(Activate(Make("Spring", node.transform, typeof(ReturnToWorldSpring))).GetComponent<BaseSpring>());
+            Frames(8);
+            Seconds(2f);
+            Press();
+            Seconds(2f);
+            Press();
+            Seconds(4.1f);
+            Assert.Equal(3, _zone.TargetDummiesInZone.Count(d => d != null));
+            Assert.True(Ball.instance.gameObject.activeSelf);
+            Assert.DoesNotContain(Log, l => l.type == LogType.Exception);
         }
 
         [Fact]
