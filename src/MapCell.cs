@@ -41,9 +41,9 @@ public class MapCell : MonoBehaviour
         Debug.Log("COLLDING WITH: " + other.name);
 
         // Only another cell has a thirst to compare; a door or any other collider is passed over.
-        if (other.gameObject != null && other.GetComponent<MapCell>() != null)
+        MapCell theirCell = other.GetComponent<MapCell>();
+        if (other.gameObject != null && theirCell != null)
         {
-            MapCell theirCell = other.GetComponent<MapCell>();
             Debug.Log("THEIR THIRST: " + theirCell.killThirst);
 
             // Once warHero is set, this cell destroys no further overlapping cells.

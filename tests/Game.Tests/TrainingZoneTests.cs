@@ -56,6 +56,12 @@ namespace Game.Tests
             return point;
         }
 
+        private void PlantEveryNode()
+        {
+            foreach (PlantSwitch node in _zone.Nodes)
+                node.Plant(Activate(Make("Spring", node.transform, typeof(ReturnToWorldSpring))).GetComponent<BaseSpring>());
+        }
+
         private GameObject Prompt(string key) => _zone.GetComponentsInChildren<InteractiveDialoguePrompt>(true).Single(p => p.name == "InteractiveDialogue_" + key).gameObject;
 
         private string[] Sprites(string field, object owner) => ((tk2dSprite[])Get(owner, field)).Select(s => s.gameObject.activeSelf ? s.CurrentSpriteName : null).ToArray();
@@ -101,8 +107,7 @@ namespace Game.Tests
             Creature[] first = _zone.TargetDummiesInZone.ToArray();
             HeartManager.instance.ResetNumHearts(1);
             MineralScoreManager.Instance.ResetScore(6);
-            foreach (PlantSwitch node in _zone.Nodes)
-                node.Plant(Activate(Make("Spring", node.transform, typeof(ReturnToWorldSpring))).GetComponent<BaseSpring>());
+            PlantEveryNode();
             Frames(8);
             Assert.False(Ball.instance.gameObject.activeSelf);
             Assert.True(VerticalWorldState.instance._failKillEnemiesCinematic.IsPlaying);
@@ -136,8 +141,7 @@ namespace Game.Tests
             Frames(2);
             Assert.Equal("dummy_target_x", Sprites("_enemySprites", KillEnemiesChecklist.Instance)[0]);
 
-            foreach (PlantSwitch node in _zone.Nodes)
-                node.Plant(Activate(Make("Spring", node.transform, typeof(ReturnToWorldSpring))).GetComponent<BaseSpring>());
+            PlantEveryNode();
             Frames(8);
             Seconds(2f);
             Press();
@@ -155,8 +159,7 @@ namespace Game.Tests
             BuildZone();
             Object.Destroy(_zone.TargetDummiesInZone[0].gameObject);
             Object.Destroy(_zone.TargetDummiesInZone[1].gameObject);
-            foreach (PlantSwitch node in _zone.Nodes)
-                node.Plant(Activate(Make("Spring", node.transform, typeof(ReturnToWorldSpring))).GetComponent<BaseSpring>());
+            PlantEveryNode();
             Frames(2);
             Object.Destroy(_zone.TargetDummiesInZone[2].gameObject);
             Seconds(0.5f);
