@@ -118,6 +118,7 @@ namespace DG.Tweening
         }
 
         internal static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
+        internal static float Lerp(float a, float b, float t) => a + (b - a) * t;
     }
 
     public static class ShortcutExtensions
@@ -127,7 +128,7 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false) =>
             DOTween.To(target, () => target.localPosition.y, y => target.localPosition = new Vector3(target.localPosition.x, y, target.localPosition.z),
-                endValue, duration, (a, b, t) => a + (b - a) * t);
+                endValue, duration, DOTween.Lerp);
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
             DOTween.To(target, () => target.localScale, v => target.localScale = v, endValue, duration, DOTween.Lerp);
@@ -152,14 +153,14 @@ namespace DG.Tweening
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration) =>
             DOTween.To(target, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a),
-                endValue, duration, (a, b, t) => a + (b - a) * t);
+                endValue, duration, DOTween.Lerp);
     }
 
     public static class ShortcutExtensionsTk2d
     {
         public static Tweener DOFade(this tk2dBaseSprite target, float endValue, float duration) =>
             DOTween.To(target, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a),
-                endValue, duration, (a, b, t) => a + (b - a) * t);
+                endValue, duration, DOTween.Lerp);
     }
 
     public static class TweenSettingsExtensions

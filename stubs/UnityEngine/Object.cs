@@ -546,12 +546,9 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);
 
-        public Vector3 InverseTransformPoint(Vector3 point)
-        {
-            Vector3 local = rotation.inverse * (point - position);
-            Vector3 scale = lossyScale;
-            return new Vector3(Divide(local.x, scale.x), Divide(local.y, scale.y), Divide(local.z, scale.z));
-        }
+        public Vector3 InverseTransformPoint(Vector3 point) => Divide(rotation.inverse * (point - position), lossyScale);
+
+        private static Vector3 Divide(Vector3 value, Vector3 by) => new Vector3(Divide(value.x, by.x), Divide(value.y, by.y), Divide(value.z, by.z));
 
         private static float Divide(float value, float by) => by == 0f ? 0f : value / by;
 
@@ -581,8 +578,7 @@ namespace UnityEngine
             {
                 position = worldPosition;
                 rotation = worldRotation;
-                Vector3 parentScale = _parent is null ? Vector3.one : _parent.lossyScale;
-                _localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
+                _localScale = Divide(worldScale, _parent is null ? Vector3.one : _parent.lossyScale);
             }
             if (wasActive != gameObject.activeInHierarchy)
                 gameObject.ActivationChanged(!wasActive);
