@@ -68,9 +68,9 @@ public class MissionManager : MonoBehaviour
                 // Reset current mission progress to 0
                 ResetCurrentMissionProgress();
                 MissionAcceptedUI.Instance.ShowMissionAcceptedUI();
-                // Engaging mission number 6 also unlocks the door of the hole room in the base
-                // camp.
-                if (PersistentGameManager.Instance.GetCurrentMissionNumber() == 6)
+                // Engaging the forest teleporter orb mission also unlocks the door of the hole
+                // room in the base camp.
+                if (PersistentGameManager.Instance.GetCurrentMissionNumber() == (int) Mission.DeliverForestTeleporterOrb)
                 {
                     InsideMountainRoomHole insideMountainRoomHole = WorldSpawner.Instance._baseCamp.GetComponentInChildren<InsideMountainRoomHole>();
                     insideMountainRoomHole.UnlockDoor();

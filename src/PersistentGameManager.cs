@@ -203,7 +203,7 @@ public class PersistentGameManager : MonoBehaviour
         int sceneIndex = SceneManager.GetActiveScene().buildIndex;
         // A pending pause waits until the game scene is active and the fade is neither running nor
         // fully black. Only then is the settings screen opened.
-        if (sceneIndex == 1 && _tryToPauseFromBackgroundEvent && FadeImage.instance.IsFadeTweeningOrBlack() == false)
+        if (sceneIndex == GAME_SCENE && _tryToPauseFromBackgroundEvent && FadeImage.instance.IsFadeTweeningOrBlack() == false)
         {
             ForcePauseTheGame();
         }
@@ -216,7 +216,7 @@ public class PersistentGameManager : MonoBehaviour
         if (overlayActive)
         {
             // Overlays in other scenes do not queue a pause.
-            if (sceneIndex == 1)
+            if (sceneIndex == GAME_SCENE)
             {
                 _tryToPauseFromBackgroundEvent = true;
             }
@@ -239,7 +239,7 @@ public class PersistentGameManager : MonoBehaviour
 
             // Audio is paused in every scene, but the forced pause is only queued in the game
             // scene.
-            if (sceneIndex == 1)
+            if (sceneIndex == GAME_SCENE)
             {
                 _tryToPauseFromBackgroundEvent = true;
             }

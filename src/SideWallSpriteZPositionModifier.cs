@@ -38,8 +38,7 @@ public class SideWallSpriteZPositionModifier : MonoBehaviour
         {
             CalculatingPosition = this._zAnchor.position;
         }
-        // Example: y 1000 gives 5 - 300 = -295. The 0.005 literal matches
-        // VerticalZPositionModifier.FACTOR, so changing one means changing the other.
-        transform.SetPosZ(CalculatingPosition.y * 0.005f - 300f); // -300 just makes it so that it isn't lined up exactly to the camera since everything is counting upwards.
+        // Example: y 1000 gives 5 - 300 = -295.
+        transform.SetPosZ(CalculatingPosition.y * VerticalZPositionModifier.FACTOR - 300f); // -300 just makes it so that it isn't lined up exactly to the camera since everything is counting upwards.
     }
 }
