@@ -187,11 +187,10 @@ public class CreditsScroller : MonoBehaviour
 
     public void ScrollCredits()
     {
-        // Despite the name, this is the target local Y, not a speed. Covering 14000 units in 90
-        // seconds is about 155.6 units per second with linear easing.
-        float randomSpeed = 14000;
+        // Covering 14000 units in 90 seconds is about 155.6 units per second with linear easing.
+        float scrollTargetY = 14000;
 
-        _rootContentRect.DOLocalMoveY(randomSpeed, 90).SetEase(Ease.Linear)
+        _rootContentRect.DOLocalMoveY(scrollTargetY, 90).SetEase(Ease.Linear)
             .OnComplete(() => 
             {
                 // This is the only place the flag is set, and nothing clears it, so it stays true

@@ -203,15 +203,15 @@ public class NinetyWorm : WormBase
 
         // A sphere cast seems to work sometimes, but is too inconsistent. Three raycasts accounts for the worm's size with pretty good accuracy
         RaycastHit2D rightResult = Physics2D.Raycast(_dummyTransform.position + rightHalfDir * halfWidth, dir, WALL_COLLISION_CHECK_DISTANCE, LineOfSightLayer);
-        RaycastHit2D leftResult = Physics2D.Raycast(_dummyTransform.position, dir, WALL_COLLISION_CHECK_DISTANCE, LineOfSightLayer);
-        RaycastHit2D middleResult = Physics2D.Raycast(_dummyTransform.position + leftHalfDir * halfWidth, dir, WALL_COLLISION_CHECK_DISTANCE, LineOfSightLayer);
+        RaycastHit2D middleResult = Physics2D.Raycast(_dummyTransform.position, dir, WALL_COLLISION_CHECK_DISTANCE, LineOfSightLayer);
+        RaycastHit2D leftResult = Physics2D.Raycast(_dummyTransform.position + leftHalfDir * halfWidth, dir, WALL_COLLISION_CHECK_DISTANCE, LineOfSightLayer);
 
         if (rightResult.collider != null)
             closestDist = Mathf.Min(closestDist, rightResult.distance);
-        if (leftResult.collider != null)
-            closestDist = Mathf.Min(closestDist, leftResult.distance);
         if (middleResult.collider != null)
             closestDist = Mathf.Min(closestDist, middleResult.distance);
+        if (leftResult.collider != null)
+            closestDist = Mathf.Min(closestDist, leftResult.distance);
 
         // closestDist stays at MaxValue only when no ray hit anything. Otherwise it holds the
         // nearest hit distance.

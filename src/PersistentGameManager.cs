@@ -416,9 +416,9 @@ public class PersistentGameManager : MonoBehaviour
     public bool HasReachedCamp(Biome campBiome)
     {
         int campMask = (int)CampProgressForCampBiome(campBiome);
-        int testing = (int)_saveDataVersioned._campProgress;
+        int flags = (int)_saveDataVersioned._campProgress;
         // An unhandled biome gives a mask of 0 and logs an error, so the result is false for it.
-        bool hasReached = ((campMask & testing) != 0);
+        bool hasReached = ((campMask & flags) != 0);
         return hasReached;
     }
 

@@ -276,8 +276,8 @@ namespace CrossPlatform
                 // Only enums tagged with PlatformAchievementsAttribute are read.
                 if (type.IsEnum)
                 {
-                    object[] classAcv = type.GetCustomAttributes(typeof(PlatformAchievementsAttribute), false);
-                    if ((classAcv != null) && (classAcv.Length > 0))
+                    object[] classAttributes = type.GetCustomAttributes(typeof(PlatformAchievementsAttribute), false);
+                    if ((classAttributes != null) && (classAttributes.Length > 0))
                     {
                         FieldInfo[] fields = type.GetFields();
                         if (fields != null)
@@ -291,36 +291,36 @@ namespace CrossPlatform
                                 {
                                     continue;
                                 }
-                                object[] fieldAv = field.GetCustomAttributes(typeof(PlatformAchievementTypeAttribute), false);
-                                if (fieldAv != null)
+                                object[] fieldAttributes = field.GetCustomAttributes(typeof(PlatformAchievementTypeAttribute), false);
+                                if (fieldAttributes != null)
                                 {
-                                    if (fieldAv.Length > 0)
+                                    if (fieldAttributes.Length > 0)
                                     {
                                         BasePlatformAchievement newAchievement = null;
                                         // Only the first type attribute decides the kind. Extra
                                         // ones on the same member are ignored.
-                                        object typeAcv = fieldAv[0];
-                                        if (typeAcv is PlatformAchievementIntAttribute)
+                                        object typeAttribute = fieldAttributes[0];
+                                        if (typeAttribute is PlatformAchievementIntAttribute)
                                         {
-                                            PlatformAchievementIntAttribute intAcv = typeAcv as PlatformAchievementIntAttribute;
+                                            PlatformAchievementIntAttribute intAttribute = typeAttribute as PlatformAchievementIntAttribute;
                                             newAchievement = new PlatformAchievementInt()
                                             {
                                                 _currentValue = 0,
-                                                _unlockValue = intAcv._unlockValue,
+                                                _unlockValue = intAttribute._unlockValue,
                                                 _enumValue = (Enum.Parse(type, field.Name) as Enum)
                                             };
                                         }
-                                        else if (typeAcv is PlatformAchievementFloatAttribute)
+                                        else if (typeAttribute is PlatformAchievementFloatAttribute)
                                         {
-                                            PlatformAchievementFloatAttribute floatAcv = typeAcv as PlatformAchievementFloatAttribute;
+                                            PlatformAchievementFloatAttribute floatAttribute = typeAttribute as PlatformAchievementFloatAttribute;
                                             newAchievement = new PlatformAchievementFloat()
                                             {
                                                 _currentValue = 0f,
-                                                _unlockValue = floatAcv._unlockValue,
+                                                _unlockValue = floatAttribute._unlockValue,
                                                 _enumValue = (Enum.Parse(type, field.Name) as Enum)
                                             };
                                         }
-                                        else if (typeAcv is PlatformAchievementTriggerAttribute)
+                                        else if (typeAttribute is PlatformAchievementTriggerAttribute)
                                         {
                                             // Achievements that trigger unlocking don't need to be created here, since they are not tracking an int or float value.
                                             continue;
