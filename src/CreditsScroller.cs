@@ -109,10 +109,8 @@ public class CreditsScroller : MonoBehaviour
 			roleText.rectTransform.SetLocalPosY(i * 1500);
         }
 
-		string valveThanks = string.Empty;
         float thanksHeight = 100;
-        thanksHeight = 100;
-        valveThanks = CreditsManager.Instance.GetValveThanks();
+        string valveThanks = CreditsManager.Instance.GetValveThanks();
         GenerateThanksList(valveThanks, new Vector2(600, thanksHeight), 40, _specialThanksRoot);
 
 		// very special thanks
@@ -155,8 +153,7 @@ public class CreditsScroller : MonoBehaviour
 		GenerateThanksList(CreditsManager.Instance.GetPersonalThanks(), new Vector2(900, 4000), 40, _personalRoot);
 
 
-		string atrributions = CreditsManager.Instance.GetEmojiOneAttribution();
-		_emojiOneAttribution.text = atrributions;
+		_emojiOneAttribution.text = CreditsManager.Instance.GetEmojiOneAttribution();
     }
 
     private void GenerateThanksList(string thanks, Vector2 regionSize, int fontSize, RectTransform root)

@@ -19,14 +19,14 @@ public class FallInHoleCinematicTransform : MonoBehaviour
 
             if(PoisonBlob.PlayerIsPoisoned())
             {
-                GameObject newFx = GameObject.Instantiate(PrefabManager.instance._holeSkullAndCrossbonesFX) as GameObject;
+                GameObject newFx = GameObject.Instantiate(PrefabManager.instance._holeSkullAndCrossbonesFX);
                 // The overlay sits at the origin of the ResolutionAdjuster transform.
                 newFx.transform.SetParent(ResolutionAdjuster.Instance.transform);
                 newFx.transform.localPosition = Vector3.zero;
             }
             else
             {
-                GameObject newFx = GameObject.Instantiate(PrefabManager.instance._holeHeartBreakFX) as GameObject;
+                GameObject newFx = GameObject.Instantiate(PrefabManager.instance._holeHeartBreakFX);
                 newFx.transform.SetParent(ResolutionAdjuster.Instance.transform);
                 newFx.transform.localPosition = Vector3.zero;
             }

@@ -180,7 +180,6 @@ namespace CrossPlatform
             // here. The change stays in memory until CommitStats, and int addition can wrap on
             // overflow.
             int intEnum = Convert.ToInt32(name);
-            BasePlatformAchievement achievement = _achievements[intEnum];
 
             PlatformAchievementInt achievementInt = _achievements[intEnum] as PlatformAchievementInt;
             achievementInt._currentValue += amount;
@@ -195,7 +194,6 @@ namespace CrossPlatform
             // The name must refer to an int achievement. The change stays in memory until
             // CommitStats.
             int intEnum = Convert.ToInt32(name);
-            BasePlatformAchievement achievement = _achievements[intEnum];
 
             PlatformAchievementInt achievementInt = _achievements[intEnum] as PlatformAchievementInt;
             achievementInt._currentValue = amount;
@@ -210,7 +208,6 @@ namespace CrossPlatform
             // The name must refer to a float achievement. An int one casts to null and throws. The
             // change stays in memory until CommitStats.
             int intEnum = Convert.ToInt32(name);
-            BasePlatformAchievement achievement = _achievements[intEnum];
 
             PlatformAchievementFloat achievementFloat = _achievements[intEnum] as PlatformAchievementFloat;
             achievementFloat._currentValue += amount;
@@ -225,7 +222,6 @@ namespace CrossPlatform
             // The name must refer to a float achievement. The change stays in memory until
             // CommitStats.
             int intEnum = Convert.ToInt32(name);
-            BasePlatformAchievement achievement = _achievements[intEnum];
 
             PlatformAchievementFloat achievementFloat = _achievements[intEnum] as PlatformAchievementFloat;
             achievementFloat._currentValue = amount;
